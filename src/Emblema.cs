@@ -1,0 +1,25 @@
+using System.Windows.Forms;
+
+namespace CustomFolder3
+{
+    internal class Emblema : PictureBox
+    {
+        private readonly string _camino;
+
+        public Emblema(string camino) {
+            _camino = camino;
+            Nombre = NombreArchivo();
+        }
+
+        public string Nombre { get; }
+
+        /// <summary>
+        /// Returns the text after the last backslash, so "C:\a\b.png" gives "b.png". A path without
+        /// a backslash is returned whole, and a null path throws.
+        /// </summary>
+        private string NombreArchivo() {
+            var punto = _camino.LastIndexOf(@"\", System.StringComparison.Ordinal) + 1;
+            return _camino.Substring(punto, _camino.Length - punto);
+        }
+    }
+}
