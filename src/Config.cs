@@ -14,7 +14,6 @@ using System.Windows.Forms;
 using System.Xml;
 using CustomFolder3.Properties;
 using static CustomFolder3.Archivos;
-using static CustomFolder3.IconoMuestra;
 using static CustomFolder3.Idiomas;
 using static CustomFolder3.IconoPredefinido;
 using static CustomFolder3.Cadenas;

@@ -10,6 +10,14 @@ namespace CustomFolder3 {
         [DllImport("user32.dll")]
         public static extern bool ReleaseCapture();
 
+        public enum FolderSettingsMask : uint {
+            FCSM_ICONFILE = 0x10
+        }
+
+        public enum CustomSettingsParams : uint {
+            FCS_FORCEWRITE = 0x2
+        }
+
         /// <summary>
         /// Returns an HRESULT; dwReadWrite chooses between reading and writing the folder's
         /// settings.

@@ -1,4 +1,4 @@
-using CustomFolder3.Idiomas;
+using static CustomFolder3.Idiomas;
 using System;
 using System.Drawing;
 using System.IO;

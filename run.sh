@@ -1,0 +1,36 @@
+#!/usr/bin/env bash
+# One command each for what the README lists:
+#   bash run.sh install            what a new Debian machine lacks (as root)
+#   bash run.sh test               build, then run the tests under Mono and Xvfb
+#   bash run.sh start [folder|-U|-US]   build, then start the program
+set -euo pipefail
+cd "$(dirname "$0")"
+export MONO_IOMAP=all
+
+case "${1:-}" in
+install)
+    apt-get update
+    DEBIAN_FRONTEND=noninteractive apt-get install -y mono-complete xvfb
+    ;;
+test)
+    dotnet build tests -c Release -nologo -v q
+    runner=$(ls ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net472/xunit.console.exe)
+    set +e
+    xvfb-run -a mono "$runner" tests/bin/Release/net48/CustomFolder3.Tests.dll -parallel none -noshadow -noappdomain | tee /tmp/cf3-tests.log
+    rc=${PIPESTATUS[0]}
+    set -e
+    sed -n 's/.*Total: \([0-9]*\), Errors: \([0-9]*\), Failed: \([0-9]*\), Skipped: \([0-9]*\).*/\1 \2 \3 \4/p' /tmp/cf3-tests.log |
+        awk '{ printf "%d passed, %d failed, %d skipped\n", $1-$2-$3-$4, $2+$3, $4 }'
+    exit $rc
+    ;;
+start)
+    shift
+    dotnet build src -c Release -nologo -v q
+    exe=src/bin/Release/net48/CustomFolder3.exe
+    if [ -n "${DISPLAY:-}" ]; then mono "$exe" "$@"; else xvfb-run -a mono "$exe" "$@"; fi
+    ;;
+*)
+    echo "usage: bash run.sh install | test | start [folder|-U|-US]" >&2
+    exit 2
+    ;;
+esac
