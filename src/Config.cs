@@ -666,10 +666,9 @@ namespace CustomFolder3
                 Text = Cadenas.Config_Idioma
             };
 
-            // The handler is attached before DataSource, so binding the list raises
-            // SelectedIndexChanged once with the first item. Lista_CambiaIdioma returns early only
-            // when that item equals IdiomaActual.
-            listaIdioma.SelectedIndexChanged += Lista_CambiaIdioma;
+            // Binding the list when the window is shown selects its first item; only a pick made
+            // by the user raises SelectionChangeCommitted.
+            listaIdioma.SelectionChangeCommitted += Lista_CambiaIdioma;
             listaIdioma.DataSource = ListaIdiomas;
             listaIdioma.DisplayMember = "Valor";
             listaIdioma.ValueMember = "Key";
