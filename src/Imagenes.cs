@@ -82,7 +82,9 @@ internal static class Imagenes
         var destRect = new Rectangle(0, 0, ancho, alto);
         var destImage = new Bitmap(ancho, alto);
 
-        destImage.SetResolution(imagen.HorizontalResolution, imagen.VerticalResolution);
+        // A bitmap made in memory may report no resolution (0 dpi); it keeps the new one's own.
+        if (imagen.HorizontalResolution > 0 && imagen.VerticalResolution > 0)
+            destImage.SetResolution(imagen.HorizontalResolution, imagen.VerticalResolution);
 
         using (var graphics = Graphics.FromImage(destImage))
         {
