@@ -13,8 +13,10 @@ install)
     DEBIAN_FRONTEND=noninteractive apt-get install -y mono-complete xvfb
     ;;
 test)
-    dotnet build tests -c Release -nologo -v q
+    dotnet build tests -c Release -nologo -v q -clp:NoSummary -p:WarningLevel=0
     runner=$(ls ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net472/xunit.console.exe)
+    rm -rf tests/bin/Release/net48/{Art,Icons,Emblems,cfsinc.xml,CustomFolderCheck.LOG}
+    export HOME=$(mktemp -d)
     set +e
     xvfb-run -a mono "$runner" tests/bin/Release/net48/CustomFolder3.Tests.dll -parallel none -noshadow -noappdomain | tee /tmp/cf3-tests.log
     rc=${PIPESTATUS[0]}

@@ -1,0 +1,102 @@
+using System;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using Xunit;
+
+namespace CustomFolder3.Tests
+{
+    /// <summary>
+    /// Starts the program's main window once, as Program.Main does with a folder argument, on its
+    /// own UI thread; the tests reach it through En(...).
+    /// </summary>
+    public sealed class Ventana : IDisposable
+    {
+        public static readonly string Destino = Path.Combine(Path.GetTempPath(), "cf3-destino-" + Guid.NewGuid().ToString("N").Substring(0, 6));
+        public MainForm Form { get; private set; }
+
+        public Ventana()
+        {
+            Directory.CreateDirectory(Destino);
+            // Saved settings from an earlier run, and a log over 1 MiB.
+            Registro.Escribir(Config.Rama, "colorPrincipal", "10 20 30");
+            Registro.Escribir(Config.Rama, "Slot1", "40 50 60");
+            Registro.Escribir(Config.Rama, "lang", "es");
+            File.WriteAllBytes(Log.ArchivoLog, new byte[1048577]);
+
+            var listo = new ManualResetEvent(false);
+            var hilo = new Thread(() =>
+            {
+                Thread.CurrentThread.CurrentUICulture = new System.Globalization.CultureInfo("es");
+                Config.IdiomaActual = "es";
+                Programa.RestablecerLog();
+                Programa.CarpetaDestino = Destino;
+                Programa.NombreCarpetaDestino = Path.GetFileName(Destino);
+                Config.CarpetaDestino = Destino;
+                Config.NombreCarpetaDestino = Path.GetFileName(Destino);
+                Form = new MainForm();
+                Form.Shown += (s, e) => listo.Set();
+                Application.Run(Form);
+            });
+            hilo.SetApartmentState(ApartmentState.STA);
+            hilo.IsBackground = true;
+            hilo.Start();
+            Assert.True(listo.WaitOne(TimeSpan.FromSeconds(60)), "the main window did not show");
+        }
+
+        public void En(Action accion) => Form.Invoke(accion);
+
+        public T En<T>(Func<T> funcion) => (T)Form.Invoke(funcion);
+
+        /// <summary>Runs accion on the UI thread and presses boton on the Mensaje it shows.</summary>
+        public string Responder(string boton, Action accion)
+        {
+            string texto = null;
+            using var temporizador = new System.Threading.Timer(_ => Form.BeginInvoke(new Action(() =>
+            {
+                var mensaje = Application.OpenForms.OfType<Mensaje>().FirstOrDefault(m => m.Visible);
+                if (mensaje == null) return;
+                texto = Campo<Label>(mensaje, "lblMensajeTexto").Text;
+                ((Button)mensaje.Controls.Find(boton, true)[0]).PerformClick();
+            })), null, 300, 300);
+            En(accion);
+            return texto;
+        }
+
+        public static T Campo<T>(object objeto, string nombre) =>
+            (T)objeto.GetType().GetField(nombre, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(objeto);
+
+        public static T Estatico<T>(Type tipo, string nombre) =>
+            (T)tipo.GetField(nombre, BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+
+        public static object Llamar(Type tipo, object objeto, string nombre, params object[] argumentos) =>
+            tipo.GetMethod(nombre, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static)
+                .Invoke(objeto, argumentos);
+
+        /// <summary>Raises a control's event the way a click, a key or the mouse would.</summary>
+        public static void Evento(Control control, string metodo, EventArgs e) =>
+            typeof(Control).GetMethod(metodo, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(control, new object[] { e });
+
+        /// <summary>Raises a key press on a control as typing would (its KeyPress handlers).</summary>
+        public static void Tecla(Control control, char tecla)
+        {
+            var clave = typeof(Control).GetField("KeyPressEvent", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            var eventos = (System.ComponentModel.EventHandlerList)typeof(System.ComponentModel.Component)
+                .GetProperty("Events", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(control);
+            ((KeyPressEventHandler)eventos[clave])?.Invoke(control, new KeyPressEventArgs(tecla));
+        }
+
+        public static Color Pixel(Image imagen, int x, int y) => ((Bitmap)imagen).GetPixel(x, y);
+
+        public void Dispose()
+        {
+            try { En(() => Form.Close()); } catch (Exception) { }
+        }
+    }
+
+    [CollectionDefinition("ventana")]
+    public class ColeccionVentana : ICollectionFixture<Ventana> { }
+}
