@@ -607,13 +607,12 @@ namespace CustomFolder3
         public static string DevolverNombreArchivo(string archivo)
         {
             if (archivo == null) return null;
-            const string contraBarra = "\\";
-            var unBarra = archivo.LastIndexOf(contraBarra, StringComparison.Ordinal);
+            var unBarra = archivo.LastIndexOfAny(new[] { '\\', '/' });
             string? nombreArchivo = null;
 
-            // Returns the text after the last backslash, e.g. "D:\Fotos\.cf\a.ico" gives "a.ico".
-            // A path with no backslash, or with one only at index 0, returns null rather than the
-            // input.
+            // Returns the text after the last backslash or slash, e.g. "D:\Fotos\.cf\a.ico" gives
+            // "a.ico". A path with neither, or with one only at index 0, returns null rather than
+            // the input.
             if (unBarra > 0)
                 nombreArchivo = archivo.Substring(unBarra + 1);
             return nombreArchivo;

@@ -14,11 +14,11 @@ namespace CustomFolder3
         public string Nombre { get; }
 
         /// <summary>
-        /// Returns the text after the last backslash, so "C:\a\b.png" gives "b.png". A path without
-        /// a backslash is returned whole, and a null path throws.
+        /// Returns the text after the last backslash or slash, so "C:\a\b.png" gives "b.png". A path
+        /// without either is returned whole, and a null path throws.
         /// </summary>
         private string NombreArchivo() {
-            var punto = _camino.LastIndexOf(@"\", System.StringComparison.Ordinal) + 1;
+            var punto = _camino.LastIndexOfAny(new[] { '\\', '/' }) + 1;
             return _camino.Substring(punto, _camino.Length - punto);
         }
     }

@@ -19,12 +19,12 @@ namespace CustomFolder3
 
 
         /// <summary>
-        /// Returns the text after the last backslash, so C:\a\b.ico gives b.ico. With no backslash,
-        /// the whole path is returned.
+        /// Returns the text after the last backslash or slash, so C:\a\b.ico gives b.ico. With
+        /// neither, the whole path is returned.
         /// </summary>
         private string NombreArchivo()
         {
-            int inicio = _camino.LastIndexOf( @"\", StringComparison.Ordinal ) + 1;
+            int inicio = _camino.LastIndexOfAny( new[] { '\\', '/' } ) + 1;
             return _camino.Substring( inicio, _camino.Length - inicio );
         }
     }
