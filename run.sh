@@ -6,17 +6,28 @@
 set -euo pipefail
 cd "$(dirname "$0")"
 export MONO_IOMAP=all
+# The Windows hosts' stand-ins (stubs/): Shell32 and user32 as libraries, explorer.exe on PATH.
+export LD_LIBRARY_PATH=$PWD/stubs/bin${LD_LIBRARY_PATH:+:$LD_LIBRARY_PATH}
+export PATH=$PWD/stubs:$PATH
+
+stubs() {
+    mkdir -p stubs/bin
+    gcc -shared -fPIC -O2 -o stubs/bin/libShell32.so stubs/shell32.c
+    gcc -shared -fPIC -O2 -o stubs/bin/libuser32.so stubs/user32.c
+}
 
 case "${1:-}" in
 install)
     apt-get update
-    DEBIAN_FRONTEND=noninteractive apt-get install -y mono-complete xvfb
+    DEBIAN_FRONTEND=noninteractive apt-get install -y mono-complete xvfb gcc
     ;;
 test)
+    stubs
     dotnet build tests -c Release -nologo -v q -clp:NoSummary -p:WarningLevel=0
     runner=$(ls ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net472/xunit.console.exe)
     rm -rf tests/bin/Release/net48/{Art,Icons,Emblems,cfsinc.xml,CustomFolderCheck.LOG}
     export HOME=$(mktemp -d)
+    export AppData=$HOME/AppData
     set +e
     xvfb-run -a mono "$runner" tests/bin/Release/net48/CustomFolder3.Tests.dll -parallel none -noshadow -noappdomain | tee /tmp/cf3-tests.log
     rc=${PIPESTATUS[0]}
@@ -27,6 +38,8 @@ test)
     ;;
 start)
     shift
+    stubs
+    export AppData=${AppData:-$HOME/.config}
     dotnet build src -c Release -nologo -v q
     exe=src/bin/Release/net48/CustomFolder3.exe
     if [ -n "${DISPLAY:-}" ]; then mono "$exe" "$@"; else xvfb-run -a mono "$exe" "$@"; fi
