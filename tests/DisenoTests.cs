@@ -17,11 +17,9 @@ namespace CustomFolder3.Tests
         public static void Igual(Color esperado, Color real) => Assert.Equal(esperado.ToArgb(), real.ToArgb());
     }
 
-    [Collection("ventana")]
     public class J01_Inicio
     {
-        private readonly Ventana v;
-        public J01_Inicio(Ventana v) => this.v = v;
+        private readonly Ventana v = Ventana.Instancia;
 
         [Fact]
         public void AbreLaVentanaConLoGuardado()
@@ -37,11 +35,9 @@ namespace CustomFolder3.Tests
         }
     }
 
-    [Collection("ventana")]
     public class J02_CarpetaDestino
     {
-        private readonly Ventana v;
-        public J02_CarpetaDestino(Ventana v) => this.v = v;
+        private readonly Ventana v = Ventana.Instancia;
 
         private Bitmap Titulo(string nombre) => v.En(() =>
         {
@@ -80,11 +76,9 @@ namespace CustomFolder3.Tests
         }
     }
 
-    [Collection("ventana")]
     public class J03_Desinstalar
     {
-        private readonly Ventana v;
-        public J03_Desinstalar(Ventana v) => this.v = v;
+        private readonly Ventana v = Ventana.Instancia;
 
         [Fact]
         public void QuitaLasClavesDelRegistro()
@@ -101,11 +95,9 @@ namespace CustomFolder3.Tests
         }
     }
 
-    [Collection("ventana")]
     public class J05_Plantillas
     {
-        private readonly Ventana v;
-        public J05_Plantillas(Ventana v) => this.v = v;
+        private readonly Ventana v = Ventana.Instancia;
 
         [Fact]
         public void LasTeclasZyXCambianLaPlantilla()
@@ -119,11 +111,9 @@ namespace CustomFolder3.Tests
         }
     }
 
-    [Collection("ventana")]
     public class J06_Paletas
     {
-        private readonly Ventana v;
-        public J06_Paletas(Ventana v) => this.v = v;
+        private readonly Ventana v = Ventana.Instancia;
 
         [Fact]
         public void LaMuestraPintaCuerpoSolapaYFondos()
@@ -154,11 +144,9 @@ namespace CustomFolder3.Tests
         }
     }
 
-    [Collection("ventana")]
     public class J07_Rueda
     {
-        private readonly Ventana v;
-        public J07_Rueda(Ventana v) => this.v = v;
+        private readonly Ventana v = Ventana.Instancia;
 
         [Fact]
         public void ElClicTomaElColorDeLaRueda()
@@ -176,11 +164,9 @@ namespace CustomFolder3.Tests
         }
     }
 
-    [Collection("ventana")]
     public class J08_CamposRgb
     {
-        private readonly Ventana v;
-        public J08_CamposRgb(Ventana v) => this.v = v;
+        private readonly Ventana v = Ventana.Instancia;
 
         [Fact]
         public void ElValorSeAplicaAlPerderElFoco()
@@ -207,11 +193,9 @@ namespace CustomFolder3.Tests
         }
     }
 
-    [Collection("ventana")]
     public class J09_CuerpoYSolapa
     {
-        private readonly Ventana v;
-        public J09_CuerpoYSolapa(Ventana v) => this.v = v;
+        private readonly Ventana v = Ventana.Instancia;
 
         [Fact]
         public void ElIndicadorPasaDeCuerpoASolapa()
@@ -232,11 +216,9 @@ namespace CustomFolder3.Tests
         }
     }
 
-    [Collection("ventana")]
     public class J10_Favoritos
     {
-        private readonly Ventana v;
-        public J10_Favoritos(Ventana v) => this.v = v;
+        private readonly Ventana v = Ventana.Instancia;
 
         [Fact]
         public void LaRuedaGuardaElClicDerechoBorraYElClicUsa()
@@ -263,11 +245,9 @@ namespace CustomFolder3.Tests
         }
     }
 
-    [Collection("ventana")]
     public class J12_Arrastrar
     {
-        private readonly Ventana v;
-        public J12_Arrastrar(Ventana v) => this.v = v;
+        private readonly Ventana v = Ventana.Instancia;
 
         private void Soltar(string camino) => v.En(() => Evento(IconoMuestra.PanelFondo, "OnDragEnter",
             new DragEventArgs(new DataObject(DataFormats.FileDrop, new[] { camino }), 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy)));
@@ -301,11 +281,9 @@ namespace CustomFolder3.Tests
         }
     }
 
-    [Collection("ventana")]
     public class J13_Aspecto
     {
-        private readonly Ventana v;
-        public J13_Aspecto(Ventana v) => this.v = v;
+        private readonly Ventana v = Ventana.Instancia;
 
         [Fact]
         public void FondoTemaYEsquema()
@@ -329,11 +307,9 @@ namespace CustomFolder3.Tests
         }
     }
 
-    [Collection("ventana")]
     public class J22_Configuracion
     {
-        private readonly Ventana v;
-        public J22_Configuracion(Ventana v) => this.v = v;
+        private readonly Ventana v = Ventana.Instancia;
 
         [Fact]
         public void ElPanelGuardaCadaOpcion()
@@ -374,7 +350,6 @@ namespace CustomFolder3.Tests
         }
     }
 
-    [Collection("ventana")]
     public class J23_Idiomas
     {
         [Fact]
@@ -403,19 +378,20 @@ namespace CustomFolder3.Tests
         }
     }
 
-    [Collection("ventana")]
     public class J28_Ventana
     {
-        private readonly Ventana v;
-        public J28_Ventana(Ventana v) => this.v = v;
+        private readonly Ventana v = Ventana.Instancia;
 
         [Fact]
-        public void MenuContextualYCerrarGuardaLaConfiguracion()
+        public void MenuArrastreYCerrarGuardaLaConfiguracion()
         {
             var menu = v.En(() => Campo<ContextMenuStrip>(v.Form, "contextMenuPrincipal"));
             v.En(() => Evento(v.Form, "OnMouseDown", new MouseEventArgs(MouseButtons.Right, 1, 300, 300, 0)));
             Assert.True(v.En(() => menu.Visible));
             v.En(() => menu.Close());
+
+            // Dragging the banner hands the window to the window manager (user32 stand-in).
+            v.En(() => Evento(Campo<PictureBox>(v.Form, "pictureBoxBanner"), "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0)));
 
             v.En(() => Config.ColorFondo = Color.FromArgb(1, 2, 3));
             v.En(() => Evento(Campo<PictureBox>(v.Form, "pbCerrar"), "OnClick", EventArgs.Empty));

@@ -1,19 +1,19 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using Xunit.Abstractions;
-using Xunit.Sdk;
 
-[assembly: Xunit.TestCaseOrderer("CustomFolder3.Tests.PorNombre", "CustomFolder3.Tests")]
+[assembly: Xunit.TestCollectionOrderer("CustomFolder3.Tests.PorNombre", "CustomFolder3.Tests")]
 
 namespace CustomFolder3.Tests
 {
     /// <summary>
-    /// The window's state is shared, so its tests run in the order of their class and method
-    /// names (J01 … J28).
+    /// Each test class is its own collection; they run in the order of their names (J01 … J28),
+    /// since they share the program's one window.
     /// </summary>
-    public class PorNombre : ITestCaseOrderer
+    public class PorNombre : Xunit.ITestCollectionOrderer
     {
-        public IEnumerable<TTestCase> OrderTestCases<TTestCase>(IEnumerable<TTestCase> testCases) where TTestCase : ITestCase =>
-            testCases.OrderBy(t => t.TestMethod.TestClass.Class.Name + "." + t.TestMethod.Method.Name, System.StringComparer.Ordinal);
+        public IEnumerable<ITestCollection> OrderTestCollections(IEnumerable<ITestCollection> testCollections) =>
+            testCollections.OrderBy(c => c.DisplayName, StringComparer.Ordinal);
     }
 }

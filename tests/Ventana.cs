@@ -11,14 +11,18 @@ namespace CustomFolder3.Tests
 {
     /// <summary>
     /// Starts the program's main window once, as Program.Main does with a folder argument, on its
-    /// own UI thread; the tests reach it through En(...).
+    /// own UI thread; the tests reach it through En(...). The program keeps its state in statics,
+    /// so every test class shares this one window, in the order PorNombre gives.
     /// </summary>
-    public sealed class Ventana : IDisposable
+    public sealed class Ventana
     {
+        private static readonly Lazy<Ventana> Unica = new Lazy<Ventana>(() => new Ventana());
+        public static Ventana Instancia => Unica.Value;
+
         public static readonly string Destino = Path.Combine(Path.GetTempPath(), "cf3-destino-" + Guid.NewGuid().ToString("N").Substring(0, 6));
         public MainForm Form { get; private set; }
 
-        public Ventana()
+        private Ventana()
         {
             Directory.CreateDirectory(Destino);
             // Saved settings from an earlier run, and a log over 1 MiB.
@@ -90,13 +94,5 @@ namespace CustomFolder3.Tests
         }
 
         public static Color Pixel(Image imagen, int x, int y) => ((Bitmap)imagen).GetPixel(x, y);
-
-        public void Dispose()
-        {
-            try { En(() => Form.Close()); } catch (Exception) { }
-        }
     }
-
-    [CollectionDefinition("ventana")]
-    public class ColeccionVentana : ICollectionFixture<Ventana> { }
 }
