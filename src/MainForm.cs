@@ -660,11 +660,11 @@ namespace CustomFolder3
 		}
 		static void BuscarActualizaciones(object sender, EventArgs e)
 		{
-			Programa.NavegarHacia("https://www.northwindlabs.example/cf/update/?ver=" + 341);
+			Programa.NavegarHacia(Config.UrlCheckVersion + Config.Version);
 		}
 		static void AbrirWeb(object sender, EventArgs e)
 		{
-			Programa.NavegarHacia("https://www.northwindlabs.example/");
+			Programa.NavegarHacia(Config.Url);
 		}
 		void FormLostFocus(object sender, EventArgs e)
 		{
@@ -762,7 +762,7 @@ namespace CustomFolder3
 		
 		static void AbrirTutorial(object sender, EventArgs e)
 		{
-			Programa.NavegarHacia("https://www.northwindlabs.example/cf/guide");
+			Programa.NavegarHacia(Config.UrlTutorial);
 		}
 
 		void TemplateAnterior(object sender, EventArgs e)
@@ -828,12 +828,12 @@ namespace CustomFolder3
 
 		void MenuGuiaUsuario(object sender, EventArgs e)
 		{
-			Programa.NavegarHacia("https://www.northwindlabs.example/cf/guide");
+			Programa.NavegarHacia(Config.UrlTutorial);
 		}
 
 		void MenuWebSite(object sender, EventArgs e)
 		{
-			Programa.NavegarHacia("https://www.northwindlabs.example/");
+			Programa.NavegarHacia(Config.Url);
 		}
 
 		void AbrirGaleria(object sender, EventArgs e)

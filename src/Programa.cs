@@ -550,7 +550,7 @@ namespace CustomFolder3
                 {
                     // The list holds only the latest downloaded batch.
                     ListaNotificaciones.Clear();
-                    var lineas = File.ReadAllLines(Config.CarpetaAplicacion + "cfpush.gdz");
+                    var lineas = File.ReadAllLines(Config.CarpetaAplicacion + Config.ArchivoPush);
                     foreach (var linea in lineas)
                     {
                         // Each line must hold 13 '*'-separated fields: id, Desde, Hasta, then the
@@ -578,7 +578,7 @@ namespace CustomFolder3
                     }
 
                     //Eliminar cache
-                    Archivos.EliminarArchivo(Config.CarpetaAplicacion + "cfpush.gdz");
+                    Archivos.EliminarArchivo(Config.CarpetaAplicacion + Config.ArchivoPush);
 
                     //Mostrar
                     if (ListaNotificaciones.Count > 0)
@@ -599,7 +599,7 @@ namespace CustomFolder3
         {
             try
             {
-                System.Diagnostics.Process.Start("https://www.tormeria.com/cf/update/?ver=" + 341);
+                System.Diagnostics.Process.Start(Config.UrlCheckVersion + Config.Version);
             }
             catch (Exception ex) { Archivos.EscribirErroresLog(MethodBase.GetCurrentMethod()?.Name, ex.ToString()); }
         }
