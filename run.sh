@@ -19,7 +19,7 @@ stubs() {
 case "${1:-}" in
 install)
     apt-get update
-    DEBIAN_FRONTEND=noninteractive apt-get install -y mono-complete xvfb gcc
+    DEBIAN_FRONTEND=noninteractive apt-get install -y mono-complete xvfb gcc openssl python3
     ;;
 test)
     stubs
@@ -28,6 +28,11 @@ test)
     rm -rf tests/bin/Release/net48/{Art,Icons,Emblems,cfsinc.xml,CustomFolderCheck.LOG}
     export HOME=$(mktemp -d)
     export AppData=$HOME/AppData
+    # The update server's stand-in, serving a folder the tests fill.
+    export CF_CARPETA_ACTUALIZACIONES=$HOME/actualizaciones
+    mkdir -p "$CF_CARPETA_ACTUALIZACIONES/cf/update"
+    stubs/update-server/serve "$CF_CARPETA_ACTUALIZACIONES" >/dev/null 2>&1 &
+    trap 'kill $! 2>/dev/null' EXIT
     set +e
     xvfb-run -a mono "$runner" tests/bin/Release/net48/CustomFolder3.Tests.dll -parallel none -noshadow -noappdomain | tee /tmp/cf3-tests.log
     rc=${PIPESTATUS[0]}
