@@ -55,8 +55,11 @@ namespace CustomFolder3.Tests
 
         public T En<T>(Func<T> funcion) => (T)Form.Invoke(funcion);
 
-        /// <summary>Runs accion on the UI thread and presses boton on the Mensaje it shows.</summary>
-        public string Responder(string boton, Action accion)
+        /// <summary>
+        /// Runs accion on the UI thread and presses boton on the Mensaje it shows, waiting up to
+        /// segundos for one that comes later; null when none was shown.
+        /// </summary>
+        public string Responder(string boton, Action accion, int segundos = 0)
         {
             string texto = null;
             using var temporizador = new System.Threading.Timer(_ => Form.BeginInvoke(new Action(() =>
@@ -67,6 +70,7 @@ namespace CustomFolder3.Tests
                 ((Button)mensaje.Controls.Find(boton, true)[0]).PerformClick();
             })), null, 300, 300);
             En(accion);
+            SpinWait.SpinUntil(() => texto != null, TimeSpan.FromSeconds(segundos));
             return texto;
         }
 
