@@ -205,7 +205,9 @@ namespace CustomFolder3.Tests
             Assert.Equal(nombre, Archivos.ConfiguracionIconoClonado(Path.Combine(carpeta, "desktop.ini")));
 
             v.En(() => portable.Checked = false);
+            v.En(() => Evento(Campo<PictureBox>(v.Form, "pbEmblemas"), "OnClick", EventArgs.Empty));
             nombre = Aplicar(carpeta);
+            Assert.Equal(Config.EnumPaneles.Ninguno, Config.PanelAbierto);
             Assert.Equal("IconResource=" + Config.CarpetaAplicacion + "Art\\" + nombre + ",0", Archivo.LineaIcono(carpeta));
             Assert.False(Directory.Exists(Path.Combine(carpeta, ".cf")));
             v.En(() => portable.Checked = true);

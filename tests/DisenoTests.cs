@@ -245,6 +245,27 @@ namespace CustomFolder3.Tests
         }
     }
 
+    public class J11_Rotar
+    {
+        private readonly Ventana v = Ventana.Instancia;
+
+        [Fact]
+        public void ElBotonYLaTeclaVGiranSegunLaPlantilla()
+        {
+            Assert.Equal(1, IconoPredefinido.Estilo);
+            var cuerpo = Vista.Cuerpo(v);
+            Assert.Equal(255, v.En(() => Pixel(IconoMuestra.Imagen.Image, 240, 200)).A);
+            v.En(() => Evento(Campo<PictureBox>(v.Form, "pbRotar"), "OnClick", EventArgs.Empty));
+            Assert.Equal(RotateFlipType.Rotate90FlipNone, Config.ModoRotado);
+            // Turned 90 degrees, the empty band above the folder is now on the right.
+            Assert.Equal(0, v.En(() => Pixel(IconoMuestra.Imagen.Image, 240, 200)).A);
+            v.En(() => Tecla(ColoresMuestra.ColorR, 'v'));
+            v.En(() => Tecla(ColoresMuestra.ColorR, 'v'));
+            Assert.Equal(RotateFlipType.RotateNoneFlipNone, Config.ModoRotado);
+            Vista.Igual(cuerpo, Vista.Cuerpo(v));
+        }
+    }
+
     public class J12_Arrastrar
     {
         private readonly Ventana v = Ventana.Instancia;
@@ -375,6 +396,27 @@ namespace CustomFolder3.Tests
                 System.Threading.Thread.CurrentThread.CurrentUICulture = cultura;
                 Config.IdiomaActual = "es";
             }
+        }
+    }
+
+    public class J27_Web
+    {
+        private readonly Ventana v = Ventana.Instancia;
+
+        [Fact]
+        public void BotonesYMenuNavegan()
+        {
+            // Mono opens no URL here, so each attempt leaves NavegarHacia's error in the log.
+            int Intentos() => File.ReadAllText(Log.ArchivoLog).Split(new[] { "=> NavegarHacia -" }, StringSplitOptions.None).Length;
+            var antes = Intentos();
+            v.En(() =>
+            {
+                Evento(Campo<PictureBox>(v.Form, "pbWeb"), "OnClick", EventArgs.Empty);
+                Evento(Campo<PictureBox>(v.Form, "pbAyuda"), "OnClick", EventArgs.Empty);
+                Campo<ToolStripMenuItem>(v.Form, "menuUserGuide").PerformClick();
+                Campo<ToolStripMenuItem>(v.Form, "menuWebSite").PerformClick();
+            });
+            Assert.Equal(antes + 4, Intentos());
         }
     }
 

@@ -30,6 +30,16 @@ namespace CustomFolder3.Tests
             v.En(() => Programa.BuscarActualizaciones(enlace));
             Assert.True(System.Threading.SpinWait.SpinUntil(() => v.En(() => enlace.Visible), 10000));
             Assert.Equal(Cadenas.Programa_ActualizarAplicacionMensaje, enlace.Text);
+
+            // Mono opens no URL here: the link and the update button each log the attempt.
+            v.En(() =>
+            {
+                Llamar(typeof(LinkLabel), enlace, "OnLinkClicked", new LinkLabelLinkClickedEventArgs(enlace.Links[0]));
+                Evento(Campo<PictureBox>(v.Form, "pbActualizar"), "OnClick", EventArgs.Empty);
+            });
+            var log = File.ReadAllText(Log.ArchivoLog);
+            Assert.Contains("=> ActualizacionManual -", log);
+            Assert.Contains("=> NavegarHacia -", log);
         }
     }
 
