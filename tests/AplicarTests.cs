@@ -61,7 +61,7 @@ namespace CustomFolder3.Tests
         {
             var flujo = Estatico<FlowLayoutPanel>(typeof(Emblemas), "FlowEmblemas");
             var botonera = Estatico<Button[]>(typeof(IconoMuestra), "ControlesBotonera");
-            v.En(() => Evento(Campo<PictureBox>(v.Form, "pbEmblemas"), "OnClick", EventArgs.Empty));
+            v.Pulsar("pbEmblemas");
             Assert.Equal(Config.EnumPaneles.Emblemas, Config.PanelAbierto);
 
             var cantidad = Config.CantidadEmblemas;
@@ -72,21 +72,21 @@ namespace CustomFolder3.Tests
             Assert.Equal(160, emblema.Image.Width);
 
             v.En(() => Evento(emblema, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0)));
-            Assert.True(Archivo.EsRojo(v.En(() => Pixel(IconoMuestra.Imagen.Image, 200, 100))));
+            Assert.True(Archivo.EsRojo(v.PixelVista(200, 100)));
             v.En(() => Evento(botonera[1], "OnClick", EventArgs.Empty));
-            Assert.True(Archivo.EsRojo(v.En(() => Pixel(IconoMuestra.Imagen.Image, 50, 100))));
-            Assert.False(Archivo.EsRojo(v.En(() => Pixel(IconoMuestra.Imagen.Image, 200, 100))));
+            Assert.True(Archivo.EsRojo(v.PixelVista(50, 100)));
+            Assert.False(Archivo.EsRojo(v.PixelVista(200, 100)));
             v.En(() => Evento(botonera[10], "OnClick", EventArgs.Empty));
             Assert.Equal("rojo.png", Config.NombresEmblemas[1]);
             Assert.True(Archivo.EsRojo(v.En(() => Pixel(IconoMuestra.ImagenIcono, 50, 100))));
             v.En(() => Evento(botonera[11], "OnClick", EventArgs.Empty));
-            Assert.False(Archivo.EsRojo(v.En(() => Pixel(IconoMuestra.Imagen.Image, 50, 100))));
+            Assert.False(Archivo.EsRojo(v.PixelVista(50, 100)));
             Assert.Null(Config.NombresEmblemas[1]);
 
             v.Responder("botonYes", () => Evento(emblema, "OnMouseDown", new MouseEventArgs(MouseButtons.Right, 1, 5, 5, 0)));
             Assert.False(File.Exists(Config.CarpetaAplicacion + "Emblems/rojo.png"));
             Assert.Equal(cantidad, Config.CantidadEmblemas);
-            v.En(() => Evento(Campo<PictureBox>(v.Form, "pbEmblemas"), "OnClick", EventArgs.Empty));
+            v.Pulsar("pbEmblemas");
             Assert.Equal(Config.EnumPaneles.Ninguno, Config.PanelAbierto);
         }
     }
@@ -101,7 +101,7 @@ namespace CustomFolder3.Tests
             var flujo = Estatico<FlowLayoutPanel>(typeof(Emblemas), "FlowEmblemas");
             var flotante = Estatico<PictureBox>(typeof(IconoMuestra), "EmblemaFlotante");
             var botonera = Estatico<Button[]>(typeof(IconoMuestra), "ControlesBotonera");
-            v.En(() => Evento(Campo<PictureBox>(v.Form, "pbFlotantes"), "OnClick", EventArgs.Empty));
+            v.Pulsar("pbFlotantes");
             Assert.Equal(Config.EnumPaneles.Flotante, Config.PanelAbierto);
             Archivo.Soltar(v, flujo, Archivo.Png(Archivo.Nuevo("png"), "flotante.png", Color.Red, 160));
             var emblema = v.En(() => flujo.Controls.OfType<Emblema>().Last());
@@ -118,14 +118,14 @@ namespace CustomFolder3.Tests
             var puesto = new Point(inicio.X + 20, inicio.Y + 10);
             Assert.Equal(puesto, flotante.Location);
             var esquina = new Point(puesto.X * 4 / 3, puesto.Y * 4 / 3);
-            Assert.False(Archivo.EsRojo(v.En(() => Pixel(IconoMuestra.Imagen.Image, esquina.X + 5, esquina.Y + 5))));
+            Assert.False(Archivo.EsRojo(v.PixelVista(esquina.X + 5, esquina.Y + 5)));
             v.En(() => Evento(botonera[10], "OnClick", EventArgs.Empty));
             Assert.Equal(puesto, Config.PosicionEmblemaFlotante);
             Assert.Equal("flotante.png", Config.NombresEmblemas[0]);
-            Assert.True(Archivo.EsRojo(v.En(() => Pixel(IconoMuestra.Imagen.Image, esquina.X + 5, esquina.Y + 5))));
-            Assert.False(Archivo.EsRojo(v.En(() => Pixel(IconoMuestra.Imagen.Image, esquina.X - 5, esquina.Y - 5))));
+            Assert.True(Archivo.EsRojo(v.PixelVista(esquina.X + 5, esquina.Y + 5)));
+            Assert.False(Archivo.EsRojo(v.PixelVista(esquina.X - 5, esquina.Y - 5)));
 
-            v.En(() => Evento(Campo<PictureBox>(v.Form, "pbFlotantes"), "OnClick", EventArgs.Empty));
+            v.Pulsar("pbFlotantes");
             Assert.Equal(Config.EnumPaneles.Ninguno, Config.PanelAbierto);
         }
     }
@@ -138,7 +138,7 @@ namespace CustomFolder3.Tests
         public void IcoPngYCarpetaPersonalizada()
         {
             var flujo = Estatico<FlowLayoutPanel>(typeof(Iconos), "FlowIconos");
-            v.En(() => Evento(Campo<PictureBox>(v.Form, "pbIconos"), "OnClick", EventArgs.Empty));
+            v.Pulsar("pbIconos");
             Assert.Equal(Config.EnumPaneles.Iconos, Config.PanelAbierto);
             var cantidad = Config.CantidadIconosPersonales;
 
@@ -171,7 +171,7 @@ namespace CustomFolder3.Tests
             Assert.False(File.Exists(Config.CarpetaAplicacion + "Icons/verde.ICO"));
             Assert.Equal(cantidad + 2, Config.CantidadIconosPersonales);
 
-            v.En(() => Evento(Campo<PictureBox>(v.Form, "pbIconos"), "OnClick", EventArgs.Empty));
+            v.Pulsar("pbIconos");
             v.En(() => Programa.CambiaColorIcono(Config.ColorPrincipal, Config.ColorPrincipal));
         }
     }
@@ -183,7 +183,7 @@ namespace CustomFolder3.Tests
         private string Aplicar(string carpeta)
         {
             v.En(() => Config.CarpetaDestino = carpeta);
-            var texto = v.Responder("botonOK", () => Evento(Campo<PictureBox>(v.Form, "pbAplicar"), "OnClick", EventArgs.Empty));
+            var texto = v.Responder("botonOK", () => v.Pulsar("pbAplicar"));
             Assert.Equal(Cadenas.CustomFolder_Aplicado, texto);
             return Config.NombreArchivo() + ".ico";
         }
@@ -205,7 +205,7 @@ namespace CustomFolder3.Tests
             Assert.Equal(nombre, Archivos.ConfiguracionIconoClonado(Path.Combine(carpeta, "desktop.ini")));
 
             v.En(() => portable.Checked = false);
-            v.En(() => Evento(Campo<PictureBox>(v.Form, "pbEmblemas"), "OnClick", EventArgs.Empty));
+            v.Pulsar("pbEmblemas");
             nombre = Aplicar(carpeta);
             Assert.Equal(Config.EnumPaneles.Ninguno, Config.PanelAbierto);
             Assert.Equal("IconResource=" + Config.CarpetaAplicacion + "Art\\" + nombre + ",0", Archivo.LineaIcono(carpeta));
@@ -225,7 +225,7 @@ namespace CustomFolder3.Tests
             Directory.CreateDirectory(Path.Combine(carpeta, ".cf"));
             File.WriteAllText(Path.Combine(carpeta, "desktop.ini"), "[.ShellClassInfo]\r\nIconResource=.cf\\x.ico,0\r\nInfoTip=hola\r\n");
             v.En(() => Config.CarpetaDestino = carpeta);
-            v.En(() => Evento(Campo<PictureBox>(v.Form, "pbReset"), "OnClick", EventArgs.Empty));
+            v.Pulsar("pbReset");
             Assert.Null(Archivo.LineaIcono(carpeta));
             Assert.Contains("InfoTip=hola", Archivo.Ini(carpeta));
             Assert.False(Directory.Exists(Path.Combine(carpeta, ".cf")));
@@ -242,7 +242,7 @@ namespace CustomFolder3.Tests
             var carpeta = Archivo.Nuevo("integridad");
             v.En(() => Config.CarpetaDestino = carpeta);
             Config.NombresEmblemas[4] = "borrado.png";
-            var texto = v.Responder("botonOK", () => Evento(Campo<PictureBox>(v.Form, "pbAplicar"), "OnClick", EventArgs.Empty));
+            var texto = v.Responder("botonOK", () => v.Pulsar("pbAplicar"));
             Config.NombresEmblemas[4] = null;
             Assert.Equal(Cadenas.Programa_ErrorImagenEliminada, texto);
             Assert.False(File.Exists(Path.Combine(carpeta, "desktop.ini")));
@@ -258,7 +258,7 @@ namespace CustomFolder3.Tests
         {
             var multi = v.En(() => Campo<Multicarpeta>(v.Form, "_multicarpetas"));
             var flujo = multi.flowLayoutPanelCarpetas;
-            v.En(() => Evento(Campo<PictureBox>(v.Form, "pbCarpetas"), "OnClick", EventArgs.Empty));
+            v.Pulsar("pbCarpetas");
             Assert.True(v.En(() => multi.Visible));
 
             string a = Archivo.Nuevo("a"), b = Archivo.Nuevo("b"), c = Archivo.Nuevo("c");
@@ -281,7 +281,7 @@ namespace CustomFolder3.Tests
 
             v.En(() => Evento(multi.pbLimpiar, "OnClick", EventArgs.Empty));
             Assert.Empty(Config.ListaCarpetas);
-            v.En(() => Evento(Campo<PictureBox>(v.Form, "pbCarpetas"), "OnClick", EventArgs.Empty));
+            v.Pulsar("pbCarpetas");
         }
     }
 
@@ -331,7 +331,7 @@ namespace CustomFolder3.Tests
             File.WriteAllText(Config.CarpetaAplicacion + "Icons/icono.ico", "");
             File.WriteAllText(Config.CarpetaAplicacion + "Emblems/emblema.png", "");
             // The last step opens the page in the browser, which Mono cannot do here.
-            var error = Assert.ThrowsAny<Exception>(() => v.En(() => Evento(Campo<PictureBox>(v.Form, "pbGaleria"), "OnClick", EventArgs.Empty)));
+            var error = Assert.ThrowsAny<Exception>(() => v.En(() => v.Pulsar("pbGaleria")));
             Assert.IsType<System.ComponentModel.Win32Exception>(error.GetBaseException());
 
             var carpeta = Path.Combine(Environment.GetEnvironmentVariable("AppData"), "CustomFolder");

@@ -12,8 +12,8 @@ namespace CustomFolder3.Tests
     /// <summary>Points of the preview: the folder's body and its tab (template masks).</summary>
     internal static class Vista
     {
-        public static Color Cuerpo(Ventana v) => v.En(() => Pixel(IconoMuestra.Imagen.Image, 128, 200));
-        public static Color Solapa(Ventana v) => v.En(() => Pixel(IconoMuestra.Imagen.Image, 50, 40));
+        public static Color Cuerpo(Ventana v) => v.PixelVista(128, 200);
+        public static Color Solapa(Ventana v) => v.PixelVista(50, 40);
         public static void Igual(Color esperado, Color real) => Assert.Equal(esperado.ToArgb(), real.ToArgb());
     }
 
@@ -106,7 +106,7 @@ namespace CustomFolder3.Tests
             v.En(() => Tecla(ColoresMuestra.ColorR, 'x'));
             Assert.Equal(Programa.EstiloSiguiente(inicial), IconoPredefinido.Estilo);
             Assert.Equal(IconoPredefinido.ObtenerModoInicial(), Config.ModoRotado);
-            v.En(() => Evento(Campo<PictureBox>(v.Form, "pbIzquierda"), "OnClick", EventArgs.Empty));
+            v.Pulsar("pbIzquierda");
             Assert.Equal(inicial, IconoPredefinido.Estilo);
         }
     }
@@ -136,7 +136,7 @@ namespace CustomFolder3.Tests
             Vista.Igual(dos, IconoMuestra.PanelFondo.BackColor);
 
             var id = Config.IdPaleta;
-            v.En(() => Evento(Campo<PictureBox>(v.Form, "pbPaletas"), "OnClick", EventArgs.Empty));
+            v.Pulsar("pbPaletas");
             Assert.Equal(id % 5 + 1, Config.IdPaleta);
             v.En(() => Tecla(ColoresMuestra.ColorR, 'c'));
             Assert.Equal((id + 1) % 5 + 1, Config.IdPaleta);
@@ -254,11 +254,11 @@ namespace CustomFolder3.Tests
         {
             Assert.Equal(1, IconoPredefinido.Estilo);
             var cuerpo = Vista.Cuerpo(v);
-            Assert.Equal(255, v.En(() => Pixel(IconoMuestra.Imagen.Image, 240, 200)).A);
-            v.En(() => Evento(Campo<PictureBox>(v.Form, "pbRotar"), "OnClick", EventArgs.Empty));
+            Assert.Equal(255, v.PixelVista(240, 200).A);
+            v.Pulsar("pbRotar");
             Assert.Equal(RotateFlipType.Rotate90FlipNone, Config.ModoRotado);
             // Turned 90 degrees, the empty band above the folder is now on the right.
-            Assert.Equal(0, v.En(() => Pixel(IconoMuestra.Imagen.Image, 240, 200)).A);
+            Assert.Equal(0, v.PixelVista(240, 200).A);
             v.En(() => Tecla(ColoresMuestra.ColorR, 'v'));
             v.En(() => Tecla(ColoresMuestra.ColorR, 'v'));
             Assert.Equal(RotateFlipType.RotateNoneFlipNone, Config.ModoRotado);
@@ -320,11 +320,11 @@ namespace CustomFolder3.Tests
             Assert.Equal(Config.IdTema != 0, v.En(() => v.Form.BackgroundImage != null));
 
             v.En(() => Config.Skin = 0);
-            v.En(() => Evento(Campo<PictureBox>(v.Form, "pbSkin"), "OnClick", EventArgs.Empty));
+            v.Pulsar("pbSkin");
             Vista.Igual(Color.FromArgb(222, 222, 222), v.Form.BackColor);
             Vista.Igual(Color.FromArgb(173, 173, 173), Vista.Cuerpo(v));
             // Preset 1 turns the folder 90 degrees, which brings the tab to the right.
-            Vista.Igual(Color.FromArgb(255, 162, 170), v.En(() => Pixel(IconoMuestra.Imagen.Image, 215, 50)));
+            Vista.Igual(Color.FromArgb(255, 162, 170), v.PixelVista(215, 50));
         }
     }
 
@@ -411,8 +411,8 @@ namespace CustomFolder3.Tests
             var antes = Intentos();
             v.En(() =>
             {
-                Evento(Campo<PictureBox>(v.Form, "pbWeb"), "OnClick", EventArgs.Empty);
-                Evento(Campo<PictureBox>(v.Form, "pbAyuda"), "OnClick", EventArgs.Empty);
+                v.Pulsar("pbWeb");
+                v.Pulsar("pbAyuda");
                 Campo<ToolStripMenuItem>(v.Form, "menuUserGuide").PerformClick();
                 Campo<ToolStripMenuItem>(v.Form, "menuWebSite").PerformClick();
             });
@@ -436,7 +436,7 @@ namespace CustomFolder3.Tests
             v.En(() => Evento(Campo<PictureBox>(v.Form, "pictureBoxBanner"), "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0)));
 
             v.En(() => Config.ColorFondo = Color.FromArgb(1, 2, 3));
-            v.En(() => Evento(Campo<PictureBox>(v.Form, "pbCerrar"), "OnClick", EventArgs.Empty));
+            v.Pulsar("pbCerrar");
             Assert.Equal("1 2 3", Registro.Leer(Config.Rama, "colorFondo"));
             Assert.True(v.Form.IsDisposed);
         }

@@ -35,7 +35,7 @@ namespace CustomFolder3.Tests
             v.En(() =>
             {
                 Llamar(typeof(LinkLabel), enlace, "OnLinkClicked", new LinkLabelLinkClickedEventArgs(enlace.Links[0]));
-                Evento(Campo<PictureBox>(v.Form, "pbActualizar"), "OnClick", EventArgs.Empty);
+                v.Pulsar("pbActualizar");
             });
             var log = File.ReadAllText(Log.ArchivoLog);
             Assert.Contains("=> ActualizacionManual -", log);

@@ -88,6 +88,12 @@ namespace CustomFolder3.Tests
         public static void Evento(Control control, string metodo, EventArgs e) =>
             typeof(Control).GetMethod(metodo, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(control, new object[] { e });
 
+        /// <summary>Clicks one of the main window's picture-box buttons, such as "pbAplicar".</summary>
+        public void Pulsar(string boton) => En(() => Evento(Campo<PictureBox>(Form, boton), "OnClick", EventArgs.Empty));
+
+        /// <summary>A pixel of the preview's picture.</summary>
+        public Color PixelVista(int x, int y) => En(() => Pixel(IconoMuestra.Imagen.Image, x, y));
+
         /// <summary>Raises a key press on a control as typing would (its KeyPress handlers).</summary>
         public static void Tecla(Control control, char tecla)
         {
