@@ -237,9 +237,9 @@ namespace CustomFolder3
                 return;
             }
 
-            // The name is always built with ICO, even for a PNG, because the PNG is saved as an
-            // ICO before it is copied. "C:\x\logo.png" becomes "C:\x\logo.ICO".
-            Icono iconoPersonal                 = new Icono(_archivo.Substring(0, _archivo.Length - 3) + "ICO");
+            // The name is always built with ico, even for a PNG, because the PNG is saved as an
+            // ICO before it is copied. "C:\x\logo.png" becomes "C:\x\logo.ico".
+            Icono iconoPersonal                 = new Icono(_archivo.Substring(0, _archivo.Length - 3) + "ico");
 
             try
             {
@@ -270,7 +270,7 @@ namespace CustomFolder3
                     // From here _archivo points at the new ICO beside the PNG. The copy below
                     // therefore copies the converted file, and the later delete removes that ICO,
                     // not the original PNG.
-                    _archivo = _archivo.Substring(0, _archivo.Length - 3) + "ICO";
+                    _archivo = _archivo.Substring(0, _archivo.Length - 3) + "ico";
                     Imagenes.ConvertirAIcono(iconoPersonal.Image, _archivo);
                 }
             }

@@ -68,7 +68,10 @@ namespace CustomFolder3.Tests
             Archivo.Soltar(v, flujo, Archivo.Png(Archivo.Nuevo("png"), "rojo.png", Color.Red, 200));
             Assert.Equal(cantidad + 1, Config.CantidadEmblemas);
             Assert.True(File.Exists(Config.CarpetaAplicacion + "Emblems/rojo.png"));
-            var emblema = v.En(() => flujo.Controls.OfType<Emblema>().Last());
+            Assert.Equal(160, v.En(() => flujo.Controls.OfType<Emblema>().Last()).Image.Width);
+            // After a restart the emblem keeps the size it was added at.
+            v.Recargar(typeof(Emblemas), "PanelEmblemasVer", flujo);
+            var emblema = v.En(() => flujo.Controls.OfType<Emblema>().Single(e => e.Nombre == "rojo.png"));
             Assert.Equal(160, emblema.Image.Width);
 
             v.En(() => Evento(emblema, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0)));
@@ -145,12 +148,11 @@ namespace CustomFolder3.Tests
             var origen = Archivo.Nuevo("ico");
             Archivo.Ico(Path.Combine(origen, "verde.ico"));
             Archivo.Soltar(v, flujo, Path.Combine(origen, "verde.ico"));
-            // The copy is always named .ICO, as a converted PNG is.
-            Assert.True(File.Exists(Config.CarpetaAplicacion + "Icons/verde.ICO"));
+            Assert.True(File.Exists(Config.CarpetaAplicacion + "Icons/verde.ico"));
 
             Archivo.Soltar(v, flujo, Archivo.Png(origen, "azul.png", Color.Blue, 64));
-            Assert.True(File.Exists(Config.CarpetaAplicacion + "Icons/azul.ICO"));
-            Assert.False(File.Exists(Path.Combine(origen, "azul.ICO")));
+            Assert.True(File.Exists(Config.CarpetaAplicacion + "Icons/azul.ico"));
+            Assert.False(File.Exists(Path.Combine(origen, "azul.ico")));
             Assert.Equal(cantidad + 2, Config.CantidadIconosPersonales);
 
             var personalizada = Archivo.Nuevo("personalizada");
@@ -158,18 +160,22 @@ namespace CustomFolder3.Tests
             Archivo.Ico(Path.Combine(personalizada, ".cf", "clon.ico"));
             File.WriteAllText(Path.Combine(personalizada, "desktop.ini"), "[.ShellClassInfo]\r\nIconResource=.cf\\clon.ico,0\r\n");
             Archivo.Soltar(v, flujo, personalizada);
-            Assert.True(File.Exists(Config.CarpetaAplicacion + "Icons/clon.ICO"));
+            Assert.True(File.Exists(Config.CarpetaAplicacion + "Icons/clon.ico"));
             Assert.Equal(Config.EnumSiNo.Si, Config.IconoPersonal);
-            Assert.Equal("clon.ICO", Config.NombreIconoPersonal);
+            Assert.Equal("clon.ico", Config.NombreIconoPersonal);
 
-            var verde = v.En(() => flujo.Controls.OfType<Icono>().Single(i => i.Nombre == "verde.ICO"));
+            // After a restart the bitmap-encoded icons are listed again.
+            v.Recargar(typeof(Iconos), "PanelIconosCargar", flujo);
+            var verde = v.En(() => flujo.Controls.OfType<Icono>().Single(i => i.Nombre == "verde.ico"));
+            Assert.Contains(v.En(() => flujo.Controls.OfType<Icono>().Select(i => i.Nombre).ToList()), n => n == "clon.ico");
             v.En(() => Evento(verde, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0)));
-            Assert.Equal("verde.ICO", Config.NombreIconoPersonal);
+            Assert.Equal("verde.ico", Config.NombreIconoPersonal);
             Assert.Same(verde.Image, IconoMuestra.Imagen.Image);
 
+            cantidad = Config.CantidadIconosPersonales;
             v.Responder("botonYes", () => Evento(verde, "OnMouseDown", new MouseEventArgs(MouseButtons.Right, 1, 5, 5, 0)));
-            Assert.False(File.Exists(Config.CarpetaAplicacion + "Icons/verde.ICO"));
-            Assert.Equal(cantidad + 2, Config.CantidadIconosPersonales);
+            Assert.False(File.Exists(Config.CarpetaAplicacion + "Icons/verde.ico"));
+            Assert.Equal(cantidad - 1, Config.CantidadIconosPersonales);
 
             v.Pulsar("pbIconos");
             v.En(() => Programa.CambiaColorIcono(Config.ColorPrincipal, Config.ColorPrincipal));
@@ -328,15 +334,19 @@ namespace CustomFolder3.Tests
         public void LaPaginaListaArteIconosYEmblemas()
         {
             File.WriteAllText(Config.CarpetaAplicacion + "Art/arte.ico", "");
-            File.WriteAllText(Config.CarpetaAplicacion + "Icons/icono.ico", "");
             File.WriteAllText(Config.CarpetaAplicacion + "Emblems/emblema.png", "");
-            // The last step opens the page in the browser, which Mono cannot do here.
-            var error = Assert.ThrowsAny<Exception>(() => v.En(() => v.Pulsar("pbGaleria")));
-            Assert.IsType<System.ComponentModel.Win32Exception>(error.GetBaseException());
+            // The last step opens the page in the browser, which Mono cannot do here: the failure
+            // is logged and the window stays.
+            int Intentos() => File.ReadAllText(Log.ArchivoLog).Split(new[] { "=> NavegarHacia -" }, StringSplitOptions.None).Length;
+            var antes = Intentos();
+            v.Pulsar("pbGaleria");
+            Assert.Equal(antes + 1, Intentos());
+            Assert.True(v.En(() => v.Form.Visible));
 
             var carpeta = Path.Combine(Environment.GetEnvironmentVariable("AppData"), "CustomFolder");
             var pagina = File.ReadAllText(Path.Combine(carpeta, "CFGallery.html"));
-            foreach (var archivo in new[] { "arte.ico", "icono.ico", "emblema.png" })
+            // clon.ico was dropped on the Icons panel (J16).
+            foreach (var archivo in new[] { "arte.ico", "clon.ico", "emblema.png" })
                 Assert.Contains(archivo + "\"/>", pagina);
             Assert.True(File.Exists(Path.Combine(carpeta, "cflogo.png")));
             Assert.True(File.Exists(Path.Combine(carpeta, "favicon.png")));

@@ -91,6 +91,20 @@ namespace CustomFolder3.Tests
         /// <summary>Clicks one of the main window's picture-box buttons, such as "pbAplicar".</summary>
         public void Pulsar(string boton) => En(() => Evento(Campo<PictureBox>(Form, boton), "OnClick", EventArgs.Empty));
 
+        /// <summary>
+        /// Loads a panel's folder anew, as the next start does, with the panel's own method
+        /// (cargar); the drop handler that it adds a second time is taken off again.
+        /// </summary>
+        public void Recargar(Type panel, string cargar, FlowLayoutPanel flujo) => En(() =>
+        {
+            var abierto = flujo.Parent.Visible;
+            flujo.Controls.Clear();
+            Llamar(panel, null, cargar, Form);
+            flujo.DragEnter -= (DragEventHandler)Delegate.CreateDelegate(typeof(DragEventHandler),
+                panel.GetMethod("ArrastrarObjeto", BindingFlags.NonPublic | BindingFlags.Static));
+            flujo.Parent.Visible = abierto;
+        });
+
         /// <summary>A pixel of the preview's picture.</summary>
         public Color PixelVista(int x, int y) => En(() => Pixel(IconoMuestra.Imagen.Image, x, y));
 
