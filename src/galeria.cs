@@ -174,8 +174,8 @@ namespace CustomFolder3
                 sw.Close();
             }
 
-            // Opens the page with the program registered for .html files.
-            Process.Start( camino );
+            // Opens the page with the program registered for .html files; a failure is logged.
+            Programa.NavegarHacia( camino );
         }
     }
 }
