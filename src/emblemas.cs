@@ -99,6 +99,12 @@ namespace CustomFolder3
                     Image img =
                         (Bitmap)Image.FromStream( new MemoryStream( File.ReadAllBytes( s ) ) ).Clone();
 
+                    // Scaled as when it was dropped, since the Emblems folder keeps the original.
+                    if (img.Width > 160 || img.Height > 160)
+                    {
+                        img = Imagenes.ValidarEmblema( img );
+                    }
+
                     emblema.Image = (Bitmap)img;
                     emblema.BackgroundImageLayout = ImageLayout.Stretch;
 
