@@ -25,11 +25,12 @@ namespace CustomFolder3
         }
 
         /// <summary>
-        /// Config.AgregarCarpetaSinc runs once, after every folder of the drop has loaded. It is
-        /// skipped when the loop returns early.
+        /// Config.AgregarCarpetaSinc runs once, after the drop, when it listed a folder, also when
+        /// the loop returns early.
         /// </summary>
         public override void ArrastrarObjeto(object sender, DragEventArgs ev)
         {
+            var cantidad = Config.ListaCarpetasSinc.Count;
             try
             {
                 foreach (var objeto in (string[])ev.Data.GetData(DataFormats.FileDrop))
@@ -46,12 +47,15 @@ namespace CustomFolder3
                     Cargar(objeto);
                 }
 
-                Config.AgregarCarpetaSinc();
                 Programa.ReproducirSonido();
             }
             catch (Exception ex)
             {
                 Archivos.EscribirErroresLog(System.Reflection.MethodBase.GetCurrentMethod()?.Name, ex.ToString());
+            }
+            finally
+            {
+                if (Config.ListaCarpetasSinc.Count != cantidad) Config.AgregarCarpetaSinc();
             }
         }
 
@@ -90,16 +94,14 @@ namespace CustomFolder3
         /// <summary>
         /// Empty because the buttons are hidden in this panel.
         /// </summary>
-        public new void ActualizarEstado()
+        public override void ActualizarEstado()
         {
         }
 
         /// <summary>
-        /// This method hides the base one rather than overriding it. The base constructor and base
-        /// methods still call Multicarpeta.ActualizarMarcador, which counts Config.ListaCarpetas.
-        /// Only calls made from this class count ListaCarpetasSinc.
+        /// Counts ListaCarpetasSinc, also where the base constructor and base methods call it.
         /// </summary>
-        public new void ActualizarMarcador()
+        public override void ActualizarMarcador()
         {
             etiquetaCantidadCarpetas.ForeColor = Config.ColorTitulo;
             etiquetaCantidadCarpetas.Text = Cadenas.MultiCarpeta_Carpetas + " " + Config.ListaCarpetasSinc.Count;

@@ -256,13 +256,12 @@ namespace CustomFolder3
         /// </summary>
         public static void AplicarMulti(object sender, EventArgs e)
         {
-            Config.AplicarMulti = true;
-
             //Guardamos carpeta destino para que no se pierda
             var carpetaDestinoFijo = Config.CarpetaDestino;
 
             var existeCarpetaDestino = Programa.VerificaIntegridad();
             if (!existeCarpetaDestino) return;
+            Config.AplicarMulti = true;
             foreach (var carpeta in Config.ListaCarpetas)
             {
                 Config.CarpetaDestino = carpeta;
@@ -277,7 +276,7 @@ namespace CustomFolder3
             Config.AplicarMulti = false;
         }
 
-        public void ActualizarMarcador()
+        public virtual void ActualizarMarcador()
         {
             etiquetaCantidadCarpetas.ForeColor = Config.ColorTitulo;
             etiquetaCantidadCarpetas.Text = Cadenas.MultiCarpeta_Carpetas + " " + Config.ListaCarpetas.Count;
@@ -297,7 +296,7 @@ namespace CustomFolder3
             Visible = false;
         }
 
-        public void ActualizarEstado()
+        public virtual void ActualizarEstado()
         {
             // Limpiar always mirrors Aplicar, and both are off while the list is empty.
             pbAplicar.Enabled =  Config.ListaCarpetas.Count > 0;

@@ -879,10 +879,10 @@ namespace CustomFolder3
                             if (nombreIcono != null && nombreIcono != itemCarpetaSinc.Icono)
                             {
                                 Archivos.ActualizaIconoCloud(itemCarpetaSinc.Camino);
-                                // The folder's own name follows the last backslash:
-                                // "D:\Sync\Photos" gives "Photos". With no backslash, the -1
+                                // The folder's own name follows the last backslash or slash:
+                                // "D:\Sync\Photos" gives "Photos". With neither, the -1
                                 // position yields the whole path.
-                                var posicion = itemCarpetaSinc.Camino.LastIndexOf(@"\", StringComparison.Ordinal);
+                                var posicion = itemCarpetaSinc.Camino.LastIndexOfAny(new[] { '\\', '/' });
 
                                 Config.ActualizaListaCarpetasSinc(itemCarpetaSinc, nombreIcono);
                                 carpetasEliminadas += itemCarpetaSinc.Camino.Substring(posicion + 1, itemCarpetaSinc.Camino.Length - posicion - 1) + Environment.NewLine;

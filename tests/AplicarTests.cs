@@ -277,6 +277,16 @@ namespace CustomFolder3.Tests
 
             v.En(() => Evento(flujo.Controls[1].Controls[0], "OnClick", EventArgs.Empty));
             Assert.Equal(new[] { a, c }, Config.ListaCarpetas);
+            // The synced panel counts its own folders.
+            var nube = v.En(() => Campo<MultiCarpetaSinc>(v.Form, "_carpetasNube"));
+            Assert.Equal(Cadenas.MultiCarpeta_Carpetas + " " + Config.ListaCarpetasSinc.Count, v.En(() => nube.etiquetaCantidadCarpetas.Text));
+
+            // An apply that the integrity check stops leaves the main window following its destination.
+            Config.NombresEmblemas[4] = "borrado.png";
+            Assert.Equal(Cadenas.Programa_ErrorImagenEliminada, v.Responder("botonOK", () => Evento(multi.pbAplicar, "OnClick", EventArgs.Empty)));
+            Config.NombresEmblemas[4] = null;
+            Assert.Equal(Cadenas.CustomFolder_SinPermiso, v.Responder("botonOK", () => Config.CarpetaDestino = "/proc"));
+            v.En(() => Config.CarpetaDestino = a);
 
             v.Responder("botonOK", () => Evento(multi.pbAplicar, "OnClick", EventArgs.Empty));
             var linea = "IconResource=.cf\\" + Config.NombreArchivo() + ".ico,0";
@@ -307,7 +317,11 @@ namespace CustomFolder3.Tests
             string a = Archivo.Nuevo("sinc"), b = Archivo.Nuevo("sinc");
             Directory.CreateDirectory(Path.Combine(a, ".cf"));
             File.WriteAllText(Path.Combine(a, ".cf", "viejo.ico"), "");
-            Archivo.Soltar(v, flujo, a, b);
+            var archivo = Archivo.Png(a, "no.png", Color.Red, 8);
+            Archivo.Soltar(v, flujo, archivo);
+            Assert.False(File.Exists(Config.CarpetaAplicacion + "cfsinc.xml"));
+            // The first item that is not a folder stops the drop; the folders before it are kept.
+            Archivo.Soltar(v, flujo, a, b, archivo);
             var xml = File.ReadAllText(Config.CarpetaAplicacion + "cfsinc.xml");
             Assert.Contains("camino=\"" + a + "\" icono=\"viejo.ico\"", xml);
             Assert.Contains(b, xml);
@@ -320,6 +334,7 @@ namespace CustomFolder3.Tests
             File.WriteAllText(Path.Combine(a, ".cf", "nuevo.ico"), "");
             var texto = v.Responder("botonOK", () => Llamar(typeof(MainForm), v.Form, "TimerCloud", null, EventArgs.Empty));
             Assert.Contains(Cadenas.MultiCarpetaSinc_aviso, texto);
+            Assert.Contains(Environment.NewLine + Path.GetFileName(a) + Environment.NewLine, texto);
             Assert.Equal("IconResource=.cf\\nuevo.ico,0", Archivo.LineaIcono(a));
             Assert.Contains("icono=\"nuevo.ico\"", File.ReadAllText(Config.CarpetaAplicacion + "cfsinc.xml"));
             v.En(() => nube.Visible = false);
