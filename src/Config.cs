@@ -666,12 +666,14 @@ namespace CustomFolder3
                 Text = Cadenas.Config_Idioma
             };
 
-            // Binding the list when the window is shown selects its first item; only a pick made
-            // by the user raises SelectionChangeCommitted.
+            // Binding the list when the panel is first shown selects its first item, so each time
+            // it is shown it selects the current language; only a pick made by the user raises
+            // SelectionChangeCommitted.
             listaIdioma.SelectionChangeCommitted += Lista_CambiaIdioma;
             listaIdioma.DataSource = ListaIdiomas;
             listaIdioma.DisplayMember = "Valor";
             listaIdioma.ValueMember = "Key";
+            listaIdioma.VisibleChanged += (s, e) => listaIdioma.SelectedValue = IdiomaActual;
 
             /*INSTAGRAM*/
             var instagram = new PictureBox

@@ -335,8 +335,15 @@ namespace CustomFolder3.Tests
         [Fact]
         public void ElPanelGuardaCadaOpcion()
         {
+            // Started in English, the language list shows English and saves nothing.
+            Config.IdiomaActual = "en";
+            var guardado = Registro.Leer(Config.Rama, Config.RegIdioma);
             v.En(() => Config.Toggle());
             Assert.Equal(Config.EnumPaneles.Config, Config.PanelAbierto);
+            var panel = Estatico<Panel>(typeof(Config), "PanelConfiguracion");
+            var idiomas = v.En(() => (ComboBox)panel.Controls["comboBoxIdioma"]);
+            Assert.Equal("en", v.En(() => idiomas.SelectedValue));
+            Assert.Equal(guardado, Registro.Leer(Config.Rama, Config.RegIdioma));
 
             var shift = Estatico<CheckBox>(typeof(Config), "CheckBoxShiftMenuContextual");
             v.En(() => shift.Checked = !shift.Checked);
@@ -354,8 +361,6 @@ namespace CustomFolder3.Tests
             Assert.False(v.En(() => v.Form.Region.IsVisible(0, 0)));
             Assert.True(v.En(() => v.Form.Region.IsVisible(400, 250)));
 
-            var panel = Estatico<Panel>(typeof(Config), "PanelConfiguracion");
-            var idiomas = v.En(() => (ComboBox)panel.Controls["comboBoxIdioma"]);
             var texto = v.Responder("botonOK", () =>
             {
                 idiomas.SelectedValue = "fr";
