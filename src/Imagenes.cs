@@ -150,6 +150,9 @@ internal static class Imagenes
 
     public static Image? ValidarEmblema(Image imagen)
     {
+        // Only an image over 160 px on either side is scaled; a smaller one is returned as is.
+        if (imagen.Width <= 160 && imagen.Height <= 160) return imagen;
+
         Bitmap dstImagen;
 
         try

@@ -100,10 +100,7 @@ namespace CustomFolder3
                         (Bitmap)Image.FromStream( new MemoryStream( File.ReadAllBytes( s ) ) ).Clone();
 
                     // Scaled as when it was dropped, since the Emblems folder keeps the original.
-                    if (img.Width > 160 || img.Height > 160)
-                    {
-                        img = Imagenes.ValidarEmblema( img );
-                    }
+                    img = Imagenes.ValidarEmblema( img );
 
                     emblema.Image = (Bitmap)img;
                     emblema.BackgroundImageLayout = ImageLayout.Stretch;
@@ -206,12 +203,9 @@ namespace CustomFolder3
                 Image img = (Bitmap)Image.FromStream( new MemoryStream( File.ReadAllBytes( _archivo ) ) )
                     .Clone();
 
-                // An image over 160 px on either side goes through Imagenes.ValidarEmblema, and
-                // its result replaces img for display.
-                if (img.Width > 160 || img.Height > 160)
-                {
-                    img = Imagenes.ValidarEmblema( img );
-                }
+                // Imagenes.ValidarEmblema scales an image over 160 px on either side, and its
+                // result replaces img for display.
+                img = Imagenes.ValidarEmblema( img );
 
                 emblema.Image = (Bitmap)img;
                 emblema.BackgroundImageLayout = ImageLayout.Stretch;

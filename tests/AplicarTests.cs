@@ -167,7 +167,7 @@ namespace CustomFolder3.Tests
             // After a restart the bitmap-encoded icons are listed again.
             v.Recargar(typeof(Iconos), "PanelIconosCargar", flujo);
             var verde = v.En(() => flujo.Controls.OfType<Icono>().Single(i => i.Nombre == "verde.ico"));
-            Assert.Contains(v.En(() => flujo.Controls.OfType<Icono>().Select(i => i.Nombre).ToList()), n => n == "clon.ico");
+            Assert.Contains("clon.ico", v.En(() => flujo.Controls.OfType<Icono>().Select(i => i.Nombre).ToList()));
             v.En(() => Evento(verde, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0)));
             Assert.Equal("verde.ico", Config.NombreIconoPersonal);
             Assert.Same(verde.Image, IconoMuestra.Imagen.Image);
