@@ -78,6 +78,9 @@ namespace CustomFolder3
             mToolTip.SetToolTip(imagenCarpeta, camino);
             mToolTip.SetToolTip(labelName, camino);
             mToolTip.SetToolTip(PanelCarpeta, camino);
+            // The tooltip goes when the item is removed or the list is cleared.
+            Disposed += (s, e) => mToolTip.Dispose();
+            PanelCarpeta.Disposed += (s, e) => mToolTip.Dispose();
 
             _destino = camino;
             PanelCarpeta.BackColor = System.Drawing.Color.FromArgb(240, 240, 240);

@@ -87,6 +87,8 @@ namespace CustomFolder3
             tPanelToolTip.SetToolTip(imagenCarpeta, icono);
             tPanelToolTip.SetToolTip(labelName, icono);
             tPanelToolTip.SetToolTip(PanelCarpeta, icono);
+            // The tooltip goes when the item is removed.
+            Disposed += (s, e) => tPanelToolTip.Dispose();
 
             _destino = camino;
             PanelCarpeta.BackColor = System.Drawing.Color.FromArgb(240, 240, 240);

@@ -59,7 +59,8 @@ namespace CustomFolder3
             FlowIconos.Size           = new Size(form.Width - 100, PanelIconos.Height - 10);
             FlowIconos.BackColor      = Config.ColorFondo;
             FlowIconos.AllowDrop      = true;
-            FlowIconos.DragEnter     += ArrastrarObjeto;
+            FlowIconos.DragEnter     += (s, e) => e.Effect = DragDropEffects.Copy;
+            FlowIconos.DragDrop      += ArrastrarObjeto;
 
             PictureBox agregar = new PictureBox()
                                       {
@@ -200,7 +201,11 @@ namespace CustomFolder3
         {
             Boolean error              = false;
             Boolean carpetaConIcono    = false;
-            _archivo                   = ((String[]) (ev.Data.GetData(DataFormats.FileDrop)))[0];
+            if (ev.Data.GetData(DataFormats.FileDrop) is not String[] archivos)
+            {
+                return;
+            }
+            _archivo                   = archivos[0];
             String extension         = "ICO";
             // A dropped folder keeps the default "ICO" extension. Its icon is taken only from a
             // ".cf" subfolder, which needs desktop.ini.
@@ -267,10 +272,11 @@ namespace CustomFolder3
                 //Salvar los iconos PNG como ICO
                 if (extension == "PNG")
                 {
-                    // From here _archivo points at the new ICO beside the PNG. The copy below
-                    // therefore copies the converted file, and the later delete removes that ICO,
-                    // not the original PNG.
-                    _archivo = _archivo.Substring(0, _archivo.Length - 3) + "ico";
+                    // From here _archivo points at the new ICO in a temporary file, so an ICO of
+                    // the same name beside the PNG is left alone. The copy below therefore copies
+                    // the converted file, and the later delete removes that temporary file, not
+                    // the original PNG.
+                    _archivo = Path.GetTempFileName();
                     Imagenes.ConvertirAIcono(iconoPersonal.Image, _archivo);
                 }
             }

@@ -52,7 +52,8 @@ public static class IconoMuestra
     static IconoMuestra()
     {
         PanelFondo.AllowDrop = true;
-        PanelFondo.DragEnter += ArrastrarObjeto;
+        PanelFondo.DragEnter += (s, e) => e.Effect = DragDropEffects.Copy;
+        PanelFondo.DragDrop += ArrastrarObjeto;
         PanelFondo.DoubleClick += CambiarColorFondo;
         EmblemaFlotante.MouseDown += PresionarMouseEmblema;
         EmblemaFlotante.MouseMove += ArrastrarMouseEmblema;
@@ -150,7 +151,8 @@ public static class IconoMuestra
             }
         }
 
-        ControlesBotonera[_posicionEmblemaActual].Focus();
+        // Position 0, once all nine cells are used, has no button.
+        ControlesBotonera[_posicionEmblemaActual]?.Focus();
     }
 
     public static void ResetearPosicionesEmblema()
@@ -178,8 +180,8 @@ public static class IconoMuestra
     }
 
     /// <summary>
-    /// Runs on DragEnter, so the path is captured when a file enters the panel. Only the first file
-    /// is kept. Subscribers receive EventArgs.Empty as the sender.
+    /// Runs on DragDrop, so the path is captured when a file is dropped on the panel. Only the first
+    /// file is kept. Subscribers receive EventArgs.Empty as the sender.
     /// </summary>
     private static void ArrastrarObjeto(object sender, DragEventArgs e)
     {
@@ -476,7 +478,7 @@ public static class IconoMuestra
 
     public static void MensajeAplicado()
     {
-        var msg = new Mensaje(Cadenas.CustomFolder_Aplicado, Config.ColorTitulo, MessageBoxButtons.OK);
+        using var msg = new Mensaje(Cadenas.CustomFolder_Aplicado, Config.ColorTitulo, MessageBoxButtons.OK);
         msg.ShowDialog();
     }
 

@@ -39,7 +39,7 @@ namespace CustomFolder3
 
                     if (!Archivos.PermisosCarpeta(objeto))
                     {
-                        var mensaje = new Mensaje(Cadenas.CustomFolder_SinPermiso, Config.ColorTitulo, MessageBoxButtons.OK);
+                        using var mensaje = new Mensaje(Cadenas.CustomFolder_SinPermiso, Config.ColorTitulo, MessageBoxButtons.OK);
                         mensaje.ShowDialog();
                         return;
                     }
@@ -119,7 +119,7 @@ namespace CustomFolder3
             {
                 var carpetaSinc = new CarpetaSinc(carpeta, icono) { Margin = new Padding(0, 0, 5, 0) };
                 flowLayoutPanelCarpetas.Controls.Add(carpetaSinc.PanelCarpeta);
-                flowLayoutPanelCarpetas.SetFlowBreak(carpetaSinc, true);
+                flowLayoutPanelCarpetas.SetFlowBreak(carpetaSinc.PanelCarpeta, true);
 
                 ActualizarEstado();
                 ActualizarMarcador();

@@ -35,9 +35,9 @@ namespace CustomFolder3
             MouseDown += ArrastrarVentana;
             KeyPress += AccesosDirectos;
 
-            // Folders are loaded from the DragEnter handler itself, so they are added as soon as a
-            // drag enters the panel.
-            flowLayoutPanelCarpetas.DragEnter += ArrastrarObjeto;
+            // Folders are loaded when a drag is dropped on the panel.
+            flowLayoutPanelCarpetas.DragEnter += (s, e) => e.Effect = DragDropEffects.Copy;
+            flowLayoutPanelCarpetas.DragDrop += ArrastrarObjeto;
             flowLayoutPanelCarpetas.MouseDown += ArrastrarVentana;
             lblMultiCarpetas.MouseDown += ArrastrarVentana;
             etiquetaMensajeMultiCarpetas.MouseDown += ArrastrarVentana;
@@ -214,7 +214,7 @@ namespace CustomFolder3
 
                 carpeta.Margin = new Padding(0,0,5,0);
                 flowLayoutPanelCarpetas.Controls.Add(carpeta.PanelCarpeta);
-                flowLayoutPanelCarpetas.SetFlowBreak(carpeta, true);
+                flowLayoutPanelCarpetas.SetFlowBreak(carpeta.PanelCarpeta, true);
                 ActualizarEstado();
                 ActualizarMarcador();
             }
@@ -235,10 +235,10 @@ namespace CustomFolder3
         {
             try
             {
-                // Controls are removed from the front until none remain, avoiding changing the
-                // collection while enumerating it.
+                // Controls are disposed, which removes them, from the front until none remain,
+                // avoiding changing the collection while enumerating it.
                 while (flowLayoutPanelCarpetas.Controls.Count > 0)
-                    flowLayoutPanelCarpetas.Controls.RemoveAt(0);
+                    flowLayoutPanelCarpetas.Controls[0].Dispose();
 
                 Config.ListaCarpetas.Clear();
                 ActualizarMarcador();

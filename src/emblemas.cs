@@ -55,9 +55,9 @@ namespace CustomFolder3
             FlowEmblemas.Size       = new Size( form.Width - 100, PanelEmblemas.Height - 10 );
             FlowEmblemas.BackColor  = Config.ColorFondo;
             FlowEmblemas.AllowDrop  = true;
-            // Only DragEnter is handled, so the whole add runs as soon as a dragged file enters
-            // the flow panel.
-            FlowEmblemas.DragEnter  += ArrastrarObjeto;
+            // The add runs when a dragged file is dropped on the flow panel.
+            FlowEmblemas.DragEnter  += (s, e) => e.Effect = DragDropEffects.Copy;
+            FlowEmblemas.DragDrop   += ArrastrarObjeto;
 
             PictureBox cerrar = new PictureBox
             {
@@ -96,8 +96,9 @@ namespace CustomFolder3
 
                     // The bytes are read into memory first so the image does not hold the PNG file
                     // open. The file can then be deleted or replaced while the app runs.
-                    Image img =
-                        (Bitmap)Image.FromStream( new MemoryStream( File.ReadAllBytes( s ) ) ).Clone();
+                    Image img;
+                    using (Image original = Image.FromStream( new MemoryStream( File.ReadAllBytes( s ) ) ))
+                        img = (Bitmap)original.Clone();
 
                     // Scaled as when it was dropped, since the Emblems folder keeps the original.
                     img = Imagenes.ValidarEmblema( img );
@@ -200,8 +201,9 @@ namespace CustomFolder3
                 emblema.Padding = new Padding( Padding );
                 emblema.BackColor = Color.Transparent;
 
-                Image img = (Bitmap)Image.FromStream( new MemoryStream( File.ReadAllBytes( _archivo ) ) )
-                    .Clone();
+                Image img;
+                using (Image original = Image.FromStream( new MemoryStream( File.ReadAllBytes( _archivo ) ) ))
+                    img = (Bitmap)original.Clone();
 
                 // Imagenes.ValidarEmblema scales an image over 160 px on either side, and its
                 // result replaces img for display.

@@ -126,8 +126,8 @@ namespace CustomFolder3
                                   creacion.Replace( "#", "%23" ).Replace( Retrobarra, Barra ).Replace( " ", "%20" ).Replace( " ", "%20" ) + "\"/></a>" );
 
                     // The overlay links to #i_N, which no element has, so clicking it clears the
-                    // target and hides the overlay. Art paths also escape # as %23; icon and
-                    // emblem paths do not.
+                    // target and hides the overlay. Art, icon and emblem paths escape # as
+                    // %23.
                     sw.WriteLine( "<a href =\"#i_" + id + patronPortada + id + "\"><img class=\"icono\" alt=\"CustomFolder\" style=\"width:256px;height:256px;\"  src=\"" +
                                   creacion.Replace( "#", "%23" ).Replace( Retrobarra, Barra ) + "\"/></a>" );
 
@@ -143,10 +143,10 @@ namespace CustomFolder3
                     if (icono != Zero.ToString())
                     {
                         sw.WriteLine( "<a href =\"#img_" + id + "\"><img class=\"icono\" alt=\"CustomFolder\" style=\"width:256px;height:256px;\"  src=\"" +
-                                      icono.Replace( Retrobarra, Barra ).Replace( " ", "%20" ) + "\"/></a>" );
+                                      icono.Replace( "#", "%23" ).Replace( Retrobarra, Barra ).Replace( " ", "%20" ) + "\"/></a>" );
 
                         sw.WriteLine( "<a href =\"#i_" + id + patronPortada + id + "\"><img class=\"icono\" alt=\"CustomFolder\" style=\"width:256px;height:256px;\"  src=\"" +
-                                      icono.Replace( Retrobarra, Barra ).Replace( " ", "%20" ) + "\"/></a>" );
+                                      icono.Replace( "#", "%23" ).Replace( Retrobarra, Barra ).Replace( " ", "%20" ) + "\"/></a>" );
                         id++;
                     }
                     else
@@ -162,10 +162,10 @@ namespace CustomFolder3
                     // Emblems have no fixed size and show at their own dimensions, while the icono
                     // class uses 256x256.
                     sw.WriteLine( "<a href =\"#img_" + id + "\"><img class=\"emblema\" alt=\"CustomFolder\" src=\"" +
-                                  emblema.Replace( Retrobarra, Barra ).Replace( " ", "%20" ) + "\"/></a>" );
+                                  emblema.Replace( "#", "%23" ).Replace( Retrobarra, Barra ).Replace( " ", "%20" ) + "\"/></a>" );
 
                     sw.WriteLine( "<a href =\"#i_" + id + patronPortada + id + "\"><img class=\"emblema\" alt=\"CustomFolder\" src=\"" +
-                                  emblema.Replace( Retrobarra, Barra ).Replace( " ", "%20" ) + "\"/></a>" );
+                                  emblema.Replace( "#", "%23" ).Replace( Retrobarra, Barra ).Replace( " ", "%20" ) + "\"/></a>" );
                     id++;
                 }
 

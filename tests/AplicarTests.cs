@@ -41,8 +41,17 @@ namespace CustomFolder3.Tests
             w.Write(new byte[128]);
         }
 
-        public static void Soltar(Ventana v, Control control, params string[] caminos) => v.En(() => Evento(control, "OnDragEnter",
-            new DragEventArgs(new DataObject(DataFormats.FileDrop, caminos), 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy)));
+        public static void Soltar(Ventana v, Control control, params string[] caminos) =>
+            Soltar(v, control, new DataObject(DataFormats.FileDrop, caminos));
+
+        /// <summary>A drag that enters the control, which must take it as a copy, and is dropped there.</summary>
+        public static void Soltar(Ventana v, Control control, DataObject datos) => v.En(() =>
+        {
+            var e = new DragEventArgs(datos, 0, 0, 0, DragDropEffects.Copy, DragDropEffects.None);
+            Evento(control, "OnDragEnter", e);
+            Assert.Equal(DragDropEffects.Copy, e.Effect);
+            Evento(control, "OnDragDrop", e);
+        });
 
         public static string Ini(string carpeta) => File.ReadAllText(Path.Combine(carpeta, "desktop.ini"));
 
@@ -74,7 +83,8 @@ namespace CustomFolder3.Tests
             var emblema = v.En(() => flujo.Controls.OfType<Emblema>().Single(e => e.Nombre == "rojo.png"));
             Assert.Equal(160, emblema.Image.Width);
 
-            v.En(() => Evento(emblema, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0)));
+            var izquierdo = new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0);
+            v.En(() => Evento(emblema, "OnMouseDown", izquierdo));
             Assert.True(Archivo.EsRojo(v.PixelVista(200, 100)));
             v.En(() => Evento(botonera[1], "OnClick", EventArgs.Empty));
             Assert.True(Archivo.EsRojo(v.PixelVista(50, 100)));
@@ -85,6 +95,11 @@ namespace CustomFolder3.Tests
             v.En(() => Evento(botonera[11], "OnClick", EventArgs.Empty));
             Assert.False(Archivo.EsRojo(v.PixelVista(50, 100)));
             Assert.Null(Config.NombresEmblemas[1]);
+            // With all nine cells used, the emblem can still be picked.
+            for (var i = 0; i < 9; i++)
+                v.En(() => { Evento(emblema, "OnMouseDown", izquierdo); Evento(botonera[10], "OnClick", EventArgs.Empty); });
+            v.En(() => Evento(emblema, "OnMouseDown", izquierdo));
+            v.En(() => Evento(botonera[11], "OnClick", EventArgs.Empty));
 
             v.Responder("botonYes", () => Evento(emblema, "OnMouseDown", new MouseEventArgs(MouseButtons.Right, 1, 5, 5, 0)));
             Assert.False(File.Exists(Config.CarpetaAplicacion + "Emblems/rojo.png"));
@@ -150,9 +165,14 @@ namespace CustomFolder3.Tests
             Archivo.Soltar(v, flujo, Path.Combine(origen, "verde.ico"));
             Assert.True(File.Exists(Config.CarpetaAplicacion + "Icons/verde.ico"));
 
+            // The user's own azul.ico beside azul.png stays as it was.
+            Archivo.Ico(Path.Combine(origen, "azul.ico"));
+            var propio = File.ReadAllBytes(Path.Combine(origen, "azul.ico"));
             Archivo.Soltar(v, flujo, Archivo.Png(origen, "azul.png", Color.Blue, 64));
             Assert.True(File.Exists(Config.CarpetaAplicacion + "Icons/azul.ico"));
-            Assert.False(File.Exists(Path.Combine(origen, "azul.ico")));
+            Assert.Equal(propio, File.ReadAllBytes(Path.Combine(origen, "azul.ico")));
+            Assert.Equal(cantidad + 2, Config.CantidadIconosPersonales);
+            Archivo.Soltar(v, flujo, new DataObject(DataFormats.Text, "texto"));
             Assert.Equal(cantidad + 2, Config.CantidadIconosPersonales);
 
             var personalizada = Archivo.Nuevo("personalizada");
@@ -272,8 +292,7 @@ namespace CustomFolder3.Tests
             Assert.Equal(new[] { a, b, c }, Config.ListaCarpetas);
             Archivo.Soltar(v, flujo, Archivo.Png(a, "no.png", Color.Red, 8));
             Assert.Equal(3, Config.ListaCarpetas.Count);
-            Assert.Equal(Cadenas.CustomFolder_SinPermiso, v.Responder("botonOK", () => Evento(flujo, "OnDragEnter",
-                new DragEventArgs(new DataObject(DataFormats.FileDrop, new[] { "/proc" }), 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy))));
+            Assert.Equal(Cadenas.CustomFolder_SinPermiso, v.Responder("botonOK", () => Archivo.Soltar(v, flujo, "/proc")));
 
             v.En(() => Evento(flujo.Controls[1].Controls[0], "OnClick", EventArgs.Empty));
             Assert.Equal(new[] { a, c }, Config.ListaCarpetas);

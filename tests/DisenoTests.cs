@@ -270,8 +270,7 @@ namespace CustomFolder3.Tests
     {
         private readonly Ventana v = Ventana.Instancia;
 
-        private void Soltar(string camino) => v.En(() => Evento(IconoMuestra.PanelFondo, "OnDragEnter",
-            new DragEventArgs(new DataObject(DataFormats.FileDrop, new[] { camino }), 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy)));
+        private void Soltar(string camino) => Archivo.Soltar(v, IconoMuestra.PanelFondo, camino);
 
         private static void Jpg(string camino, Color color)
         {

@@ -100,7 +100,7 @@ namespace CustomFolder3.Tests
             var abierto = flujo.Parent.Visible;
             flujo.Controls.Clear();
             Llamar(panel, null, cargar, Form);
-            flujo.DragEnter -= (DragEventHandler)Delegate.CreateDelegate(typeof(DragEventHandler),
+            flujo.DragDrop -= (DragEventHandler)Delegate.CreateDelegate(typeof(DragEventHandler),
                 panel.GetMethod("ArrastrarObjeto", BindingFlags.NonPublic | BindingFlags.Static));
             flujo.Parent.Visible = abierto;
         });
