@@ -501,7 +501,7 @@ namespace CustomFolder3
                 // The folder is opened only if it exists and a probe file can be written in it.
                 // The probe leaves no file behind.
                 if (!ExisteCarpeta(carpeta) || !PermisosCarpeta(carpeta)) return;
-                var proceso = new System.Diagnostics.Process();
+                using var proceso = new System.Diagnostics.Process();
 
                 // The quotes keep a path with spaces as one explorer argument.
                 var startInfo = new System.Diagnostics.ProcessStartInfo

@@ -92,6 +92,11 @@ internal sealed class ColoresPersonales : Panel
     {
         // Color is set before any event is raised, so handlers can read the picked color from it.
         Color = ((Panel)sender).BackColor;
+        if (_botonDerecho)
+        {
+            _botonDerecho = false;
+            return;
+        }
         Keys keyData = ModifierKeys;
         // Modifiers must match exactly: combinations such as Ctrl+Shift fall through to the plain
         // pick.
@@ -108,11 +113,6 @@ internal sealed class ColoresPersonales : Panel
                 return;
         }
 
-        if (_botonDerecho)
-        {
-            _botonDerecho = false;
-            return;
-        }
         EventoCambiaColor(null);
     }
     private void EventoCambiaColorFondo(EventArgs? e)

@@ -111,7 +111,10 @@ internal static class ColoresRueda
                 {
                     // A transparent pixel outside the wheel sends the cursor back to the last
                     // valid point, so dragging cannot leave the colored disc.
-                    Cursor.Position = _puntoCirculo;
+                    // Before any valid pick, that point is the wheel's centre.
+                    Cursor.Position = _puntoCirculo.IsEmpty
+                        ? Imagen.PointToScreen(new Point(Imagen.Width / 2, Imagen.Height / 2))
+                        : _puntoCirculo;
                 }
             }
             catch (Exception ex)
@@ -192,7 +195,7 @@ internal static class ColoresRueda
     /// <summary>
     /// Punto donde se ubicará el círculo que simulará ser el color usado
     /// </summary>
-    private static Point _puntoCirculo = new(Imagen.Width / 2, Imagen.Height / 2);
+    private static Point _puntoCirculo;
 
     /// <summary>
     /// Evento lanzado cuando se cambia el color en la rueda de colores.

@@ -509,7 +509,7 @@ namespace CustomFolder3
                 {
                     try
                     {
-                        var wc = new WebClient();
+                        using var wc = new WebClient();
                         // This setting is process-wide and applies to every later connection made
                         // through ServicePointManager, not just this one.
                         ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls12;
@@ -905,7 +905,7 @@ namespace CustomFolder3
 
                 try
                 {
-                    var wc = new WebClient();
+                    using var wc = new WebClient();
                     ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls12;
                     wc.DownloadFile(UrlPush + ArchivoPush, CarpetaAplicacion + ArchivoPush);
                 }

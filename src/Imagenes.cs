@@ -23,7 +23,7 @@ internal static class Imagenes
 
         foreach (var resolucion in resoluciones)
         {
-            var cloneImagen = Redimensionar(imagen, resolucion, resolucion);
+            using var cloneImagen = Redimensionar(imagen, resolucion, resolucion);
             if (cloneImagen is null) return;
 
             var memoryStream = new MemoryStream();
@@ -72,9 +72,10 @@ internal static class Imagenes
 
     public static void ConvertirAIcono(Image imagen, string icono)
     {
-        using var iconoFs = new FileStream(icono, FileMode.OpenOrCreate);
+        using var iconoFs = new FileStream(icono, FileMode.Create);
         // The bitmap copy decouples the source image from the save.
-        ConvertirAIcono(new Bitmap(imagen), iconoFs);
+        using var copia = new Bitmap(imagen);
+        ConvertirAIcono(copia, iconoFs);
     }
 
     private static Bitmap Redimensionar(Image imagen, int ancho, int alto)
@@ -96,7 +97,7 @@ internal static class Imagenes
             graphics.SmoothingMode = SmoothingMode.HighQuality;
             graphics.PixelOffsetMode = PixelOffsetMode.HighQuality;
 
-            var wrapMode = new ImageAttributes();
+            using var wrapMode = new ImageAttributes();
             // Flip-tiling keeps bicubic sampling from pulling transparent edge pixels into the
             // borders.
             wrapMode.SetWrapMode(WrapMode.TileFlipXY);
@@ -182,7 +183,7 @@ internal static class Imagenes
     /// </summary>
     private static Image PintarIcono(Bitmap mascara, Color color)
     {
-        var mezcla = new Bitmap(256, 256);
+        using var mezcla = new Bitmap(256, 256);
 
         using (var g = Graphics.FromImage(mezcla))
         {
@@ -239,11 +240,18 @@ internal static class Imagenes
         var c = Combinar(fondo2, solapa, p);
         var carp = c;
         c = Combinar(fondo1, carpeta, p);
+        var cuerpo = c;
         c = Combinar(carp, c, p);
+        var capas = c;
         c = Combinar(c, final, p);
     
-        // fondo1, fondo2 and final are disposed here and cannot be reused by the caller.
+        // The layers and fondo1, fondo2 and final are disposed here and cannot be reused by the
+        // caller.
         carp.Dispose();
+        cuerpo.Dispose();
+        capas.Dispose();
+        solapa.Dispose();
+        carpeta.Dispose();
         fondo1.Dispose();
         fondo2.Dispose();
         final.Dispose();

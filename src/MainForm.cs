@@ -519,6 +519,7 @@ namespace CustomFolder3
 				MostrarIconoCarpetaSinPermisos();
 				pbAplicar.Enabled = false;
 				Programa.CambiaEstadoBoton(pbAplicar);
+				pbReset.Enabled = false;
 				Programa.CambiaEstadoBoton(pbReset);
 			}
 			Config.OnCambiaCarpetaDestino += CambioCarpetaDestino;
@@ -719,7 +720,7 @@ namespace CustomFolder3
 			Programa.ModoRotado = Config.ModoRotado;
 			Programa.CambiaEstadoBoton(pbRotar);
 			Programa.ReseteaImagenes();
-			Programa.CambiaColorIcono(Config.ColorPrincipal,Config.ColorSecundario);
+			Programa.CambiaColorIcono(Config.ColorPrincipal, Config.EsSolapa == 1 ? Config.ColorSecundario : Config.ColorPrincipal);
 			IconoMuestra.SetToolTipNombreIcono(Config.NombreTemplateIcono);
 			SeteaIndicadorColor();
 			if (!Config.AdmiteColorSecundario)

@@ -325,18 +325,21 @@ namespace CustomFolder3
 
                 try
                 {
-                    ArchivoImagen = archivo + "\\folder.jpg";
                     // The tick count gives every folder-picture drop a new name, e.g. "folder.jpg"
                     // with 5123456 appended gives "folder.jpg5123456". A dropped file is named by
                     // its MD5 instead, so the same picture always maps to the same name.
                     Config.NombreArchivoImagen = "folder.jpg" + Environment.TickCount;
                     // Loading from a byte copy instead of the file path means GDI+ does not keep
                     // the picture file open after the image is created.
-                    ImagenFondo = Imagenes.ValidarImagen(Image.FromStream(new MemoryStream(File.ReadAllBytes(archivo + "\\folder.jpg"))), 256, 256);
-                    if (ImagenFondo == null)
+                    var imagen = Imagenes.ValidarImagen(Image.FromStream(new MemoryStream(File.ReadAllBytes(archivo + "\\folder.jpg"))), 256, 256);
+                    if (imagen == null)
                     {
                         return;
                     }
+                    // Set together only once the picture loaded, so RotarImagen never finds a
+                    // name without its picture.
+                    ImagenFondo = imagen;
+                    ArchivoImagen = archivo + "\\folder.jpg";
                     CambiaImagenIcono((Bitmap)ImagenFondo);
                     ReproducirSonido();
                 }
@@ -356,21 +359,23 @@ namespace CustomFolder3
                 // The same trick on a file path keeps the file name: "C:\Pics\cover.jpg" gives
                 // "cover.jpg". Only names ending in "jpg", in any case, pass, so ".jpeg" is
                 // refused. A null name skips this check and goes on to the load attempt.
-                ArchivoImagen = Path.GetFileName(Path.GetDirectoryName(archivo + "\\"));
-                if (ArchivoImagen != null && !ArchivoImagen.EndsWith("JPG", StringComparison.OrdinalIgnoreCase))
+                var nombreImagen = Path.GetFileName(Path.GetDirectoryName(archivo + "\\"));
+                if (nombreImagen != null && !nombreImagen.EndsWith("JPG", StringComparison.OrdinalIgnoreCase))
                 {
                     return;
                 }
 
                 try
                 {
-                    ImagenFondo = Imagenes.ValidarImagen(Image.FromStream(new MemoryStream(File.ReadAllBytes(archivo))), 256, 256);
+                    var imagen = Imagenes.ValidarImagen(Image.FromStream(new MemoryStream(File.ReadAllBytes(archivo))), 256, 256);
                     // A null result from ValidarImagen refuses the picture and leaves the preview
                     // as it was.
-                    if (ImagenFondo == null)
+                    if (imagen == null)
                     {
                         return;
                     }
+                    ImagenFondo = imagen;
+                    ArchivoImagen = nombreImagen;
                     Config.ArchivoImagen = true;
                     Config.NombreArchivoImagen = Config.ObtenerMd5(archivo);
                     CambiaImagenIcono((Bitmap)ImagenFondo);
@@ -416,8 +421,7 @@ namespace CustomFolder3
             Image imagenIconoFg = (Bitmap)Resources.ResourceManager.GetObject(Mascara + IconoPredefinido.Estilo + Primaria);
             var flip = RotateFlipType.RotateNoneFlipNone;
             // The picture is turned against the folder: a 90-degree mode rotates it by 270
-            // degrees. Any mode besides the three listed, such as 270, leaves the picture
-            // unrotated. This reads Config.ModoRotado while ArmarCarpeta gets ModoRotado, and
+            // degrees, and a 270-degree mode by 90. This reads Config.ModoRotado while ArmarCarpeta gets ModoRotado, and
             // RotarImagen keeps the two equal.
             switch (Config.ModoRotado)
             {
@@ -429,6 +433,9 @@ namespace CustomFolder3
                     break;
                 case RotateFlipType.Rotate180FlipNone:
                     flip = RotateFlipType.Rotate180FlipNone;
+                    break;
+                case RotateFlipType.Rotate270FlipNone:
+                    flip = RotateFlipType.Rotate90FlipNone;
                     break;
             }
 
@@ -505,15 +512,17 @@ namespace CustomFolder3
             e.Graphics.SmoothingMode = SmoothingMode.HighQuality;
             e.Graphics.TextRenderingHint = System.Drawing.Text.TextRenderingHint.AntiAliasGridFit;
             var path = new GraphicsPath();
+            using var familia = new FontFamily(Config.Fuente);
             // Style 1 is FontStyle.Bold, and 32 is the em height.
             path.AddString(
-                carpetaDestino, new FontFamily(Config.Fuente), 1, 32,
+                carpetaDestino, familia, 1, 32,
                 new Point(92, 60), new StringFormat());
             e.Graphics.DrawPath(Pens.DarkSlateGray, path);
             var region = new Region(path);
             e.Graphics.Clip = region;
-            var pen = new Pen(new LinearGradientBrush(new Point(1, 1), new Point(55, 55),
-                    Color.FromArgb(125, 121, 123), Color.FromArgb(47, 79, 79)));
+            using var degradado = new LinearGradientBrush(new Point(1, 1), new Point(55, 55),
+                    Color.FromArgb(125, 121, 123), Color.FromArgb(47, 79, 79));
+            using var pen = new Pen(degradado);
             // With drawing clipped to the letter outlines, concentric circles fill the text with
             // rings. i runs 3, 8, ..., 1188, which gives 238 circles of radius i/2 (1, 4, 6, ...)
             // up to 594. Both centre coordinates use Ancho, so the centre sits on the diagonal at

@@ -28,7 +28,7 @@ namespace CustomFolder3 {
             try {
                 RegistryKey Registro = Registry.CurrentUser.OpenSubKey(rama);
 
-                if (Registry.CurrentUser.OpenSubKey(rama) != null) {
+                if (Registro != null) {
                     if (Registro?.GetValue(clave) != null)
                         Valor = Registro.GetValue(clave).ToString();
 
@@ -69,6 +69,7 @@ namespace CustomFolder3 {
                 // Carpeta is joined as is, so it must end with a backslash: "C:\Tools\" gives
                 // "C:\Tools\CustomFolder3.exe, 0".
                 rkey?.SetValue("icon", Carpeta + @"CustomFolder3.exe, 0");
+                rkey?.Close();
 
                 rkey = Registry.CurrentUser.CreateSubKey(@"SOFTWARE\Classes\Directory\shell\CustomFolder\command");
                 if (rkey == null)

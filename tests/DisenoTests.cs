@@ -297,6 +297,13 @@ namespace CustomFolder3.Tests
             cuerpo = Vista.Cuerpo(v);
             Assert.True(cuerpo.B > 200 && cuerpo.R < 60, cuerpo.ToString());
             Assert.True(Config.ArchivoImagen);
+
+            // A colour, then a file that is not a .jpg: rotating keeps the colour.
+            var paleta = v.En(() => Campo<ColoresPaleta>(v.Form, "_paletaEnUso"));
+            v.En(() => Evento(paleta.Controls["Paleta1"], "OnClick", EventArgs.Empty));
+            Soltar(Archivo.Png(Destino, "nota.png", Color.Blue, 8));
+            for (var i = 0; i < 3; i++) v.Pulsar("pbRotar");
+            Vista.Igual(v.En(() => paleta.Controls["Paleta1"].BackColor), Vista.Cuerpo(v));
             v.En(() => Config.CarpetaDestino = Destino);
         }
     }
