@@ -421,8 +421,8 @@ namespace CustomFolder3
             Image imagenIconoFg = (Bitmap)Resources.ResourceManager.GetObject(Mascara + IconoPredefinido.Estilo + Primaria);
             var flip = RotateFlipType.RotateNoneFlipNone;
             // The picture is turned against the folder: a 90-degree mode rotates it by 270
-            // degrees, and a 270-degree mode by 90. This reads Config.ModoRotado while ArmarCarpeta gets ModoRotado, and
-            // RotarImagen keeps the two equal.
+            // degrees, and a 270-degree mode by 90. This reads Config.ModoRotado while
+            // ArmarCarpeta gets ModoRotado, and RotarImagen keeps the two equal.
             switch (Config.ModoRotado)
             {
                 case RotateFlipType.RotateNoneFlipNone:
