@@ -589,12 +589,12 @@ namespace CustomFolder3
         /// <returns></returns>
         public static string ObtieneIconoCloud(string ubicacion)
         {
-            var archivosArt = CargarArchivosCarpeta(ubicacion, PatronIco);
-            if (archivosArt == null) return null;
+            var archivosIco = CargarArchivosCarpeta(ubicacion, PatronIco);
+            if (archivosIco == null) return null;
             string icono = null;
             // The last enumerated file wins. The result is null when the folder is missing or has
             // no .ico, and also when enumeration failed.
-            foreach (var archivo in archivosArt)
+            foreach (var archivo in archivosIco)
                 icono = archivo;
             return icono;
         }
@@ -607,14 +607,14 @@ namespace CustomFolder3
         public static string DevolverNombreArchivo(string archivo)
         {
             if (archivo == null) return null;
-            var unBarra = archivo.LastIndexOfAny(new[] { '\\', '/' });
+            var posicionBarra = archivo.LastIndexOfAny(new[] { '\\', '/' });
             string? nombreArchivo = null;
 
             // Returns the text after the last backslash or slash, e.g. "D:\Fotos\.cf\a.ico" gives
             // "a.ico". A path with neither, or with one only at index 0, returns null rather than
             // the input.
-            if (unBarra > 0)
-                nombreArchivo = archivo.Substring(unBarra + 1);
+            if (posicionBarra > 0)
+                nombreArchivo = archivo.Substring(posicionBarra + 1);
             return nombreArchivo;
         }
     }

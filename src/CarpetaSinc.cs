@@ -65,7 +65,7 @@ namespace CustomFolder3
             };
 
             // Icono para quitar la carpeta de la lista
-            var imageneCerrar = new PictureBox
+            var imagenCerrar = new PictureBox
             {
                 Image = Resources.BotonCerrar,
                 Size = new Size(20, 20),
@@ -77,7 +77,7 @@ namespace CustomFolder3
                 Cursor = Hand
             };
 
-            imageneCerrar.Click += EliminarCarpetaLista;
+            imagenCerrar.Click += EliminarCarpetaLista;
 
             PanelCarpeta.Margin = new Padding(8, 2, 5, 2);
 
@@ -98,7 +98,7 @@ namespace CustomFolder3
 
             // As in Carpeta, the close button is added first so it stays above the label it
             // overlaps.
-            PanelCarpeta.Controls.Add(imageneCerrar);
+            PanelCarpeta.Controls.Add(imagenCerrar);
             PanelCarpeta.Controls.Add(imagenCarpeta);
             PanelCarpeta.Controls.Add(labelName);
         }

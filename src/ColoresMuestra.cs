@@ -269,11 +269,11 @@ internal static class ColoresMuestra
             ((MaskedTextBox)sender).BackColor = ColorError;
             return;
         }
-        int intentarConvertir;
+        int valor;
 
         try
         {
-            intentarConvertir = int.Parse(((MaskedTextBox)sender).Text);
+            valor = int.Parse(((MaskedTextBox)sender).Text);
         }
         catch (Exception ex)
         {
@@ -288,7 +288,7 @@ internal static class ColoresMuestra
         {
             // The mask allows at most 999 and no sign, so only the upper bound needs clamping: 300
             // becomes 255.
-            if (intentarConvertir > 255)
+            if (valor > 255)
             {
                 ((MaskedTextBox)sender).Text = (255).ToString();
             }

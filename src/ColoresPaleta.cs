@@ -14,8 +14,8 @@ namespace CustomFolder3
         /// <summary>
         /// These fields are only moved while the constructor lays out the swatches.
         /// </summary>
-        private readonly int _linea = 1;
         private readonly int _columna = 1;
+        private readonly int _linea = 1;
         private const string NombreControl = "Paleta";
 
         public ColoresPaleta(IReadOnlyList<Color> colores, int coloresPorLinea = 10, int separacion = 15, int dimension = 14, string nombrePaleta = null)
@@ -45,7 +45,7 @@ namespace CustomFolder3
                     var elementColor = new Panel
                     {
                         Size = new Size(dimension, dimension),
-                        Location =  new Point(_linea * separacion, _columna * separacion),
+                        Location =  new Point(_columna * separacion, _linea * separacion),
                         BorderStyle = BorderStyle.FixedSingle,
                         Cursor = Cursors.Hand,
                         BackColor = colores[i],
@@ -54,10 +54,10 @@ namespace CustomFolder3
                     elementColor.Click += SeleccionarColorPaleta;
                     Controls.Add(elementColor);
                     
-                    _linea++;
-                    if (i % coloresPorLinea != 0) continue;
                     _columna++;
-                    _linea -= coloresPorLinea;
+                    if (i % coloresPorLinea != 0) continue;
+                    _linea++;
+                    _columna -= coloresPorLinea;
                 }
             }
             catch (Exception ex)

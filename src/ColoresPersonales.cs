@@ -16,11 +16,11 @@ internal sealed class ColoresPersonales : Panel
 {
     private const string NombreControl = "Predefinido";
     /// <summary>
-    /// Layout counters used only while the constructor places slots: linea advances across and
-    /// columna down.
+    /// Layout counters used only while the constructor places slots: columna advances across and
+    /// linea down.
     /// </summary>
-    int linea = 1;
     int columna = 1;
+    int linea = 1;
     public Color Color { get; set; }
     public Color[] Colores { get; set; }
     private readonly Color _sinColor = Color.White;
@@ -44,20 +44,20 @@ internal sealed class ColoresPersonales : Panel
                 // inside the 180x75 panel.
                 Panel btnPredefinido = new()
                 {
-                    Size = new Size(dimension, dimension), Location = new Point(linea * separacion, columna * separacion), BorderStyle = BorderStyle.FixedSingle,
+                    Size = new Size(dimension, dimension), Location = new Point(columna * separacion, linea * separacion), BorderStyle = BorderStyle.FixedSingle,
                     Cursor = Cursors.Hand, Name = NombreControl + i, BackColor = Color.White, Tag = i
                 };
                 btnPredefinido.Click += UsarColorPersonalizado;
                 btnPredefinido.MouseWheel += GuardarColorSlot;
                 btnPredefinido.MouseDown += EliminarColorSlot;
                 Controls.Add(btnPredefinido);
-                linea++;
+                columna++;
                 // After every coloresPorLinea slots, move down one row and back to the first
                 // column.
                 if (i % coloresPorLinea == 0)
                 {
-                    columna++;
-                    linea -= coloresPorLinea;
+                    linea++;
+                    columna -= coloresPorLinea;
                 }
             }
         }

@@ -286,8 +286,8 @@ namespace CustomFolder3
                                              exception + " - " + _archivo + " - ");
                 error       = true;
 
-                Mensaje error1 = new Mensaje(Cadenas.Iconos_ErrorArchivoIcono, Config.ColorTitulo, MessageBoxButtons.OK);
-                error1.ShowDialog();
+                Mensaje mensajeError = new Mensaje(Cadenas.Iconos_ErrorArchivoIcono, Config.ColorTitulo, MessageBoxButtons.OK);
+                mensajeError.ShowDialog();
             }
             if (error)
             {
@@ -393,9 +393,9 @@ namespace CustomFolder3
                         return;
                     }
 
-                    Mensaje MensajeBorrar = new Mensaje(Cadenas.Iconos_EliminarIcono, Config.ColorTitulo, MessageBoxButtons.YesNo);
-                    MensajeBorrar.ShowDialog();
-                    if (MensajeBorrar.DialogResult == DialogResult.Yes)
+                    Mensaje mensajeBorrar = new Mensaje(Cadenas.Iconos_EliminarIcono, Config.ColorTitulo, MessageBoxButtons.YesNo);
+                    mensajeBorrar.ShowDialog();
+                    if (mensajeBorrar.DialogResult == DialogResult.Yes)
                     {
                         Icono icono = (Icono) sender;
                         icono.Visible = false;

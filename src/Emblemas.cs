@@ -79,11 +79,11 @@ namespace CustomFolder3
             // Config.CantidadEmblemas.
             int id = 0;
 
-            foreach (string s in Archivos.CargarArchivosCarpeta( Config.CarpetaAplicacion + "Emblems",
+            foreach (string archivo in Archivos.CargarArchivosCarpeta( Config.CarpetaAplicacion + "Emblems",
                          "*.png" ))
             {
                 bool error = false;
-                Emblema emblema = new Emblema( s );
+                Emblema emblema = new Emblema( archivo );
 
                 try
                 {
@@ -97,7 +97,7 @@ namespace CustomFolder3
                     // The bytes are read into memory first so the image does not hold the PNG file
                     // open. The file can then be deleted or replaced while the app runs.
                     Image img;
-                    using (Image original = Image.FromStream( new MemoryStream( File.ReadAllBytes( s ) ) ))
+                    using (Image original = Image.FromStream( new MemoryStream( File.ReadAllBytes( archivo ) ) ))
                         img = (Bitmap)original.Clone();
 
                     // Scaled as when it was dropped, since the Emblems folder keeps the original.
@@ -122,7 +122,7 @@ namespace CustomFolder3
                 {
                     // A file that fails to load is logged and skipped. Because id is not advanced,
                     // names stay consecutive and the count covers only loaded emblems.
-                    Archivos.EscribirErroresLog( MethodBase.GetCurrentMethod()?.Name, ex + " - " + s + " - " );
+                    Archivos.EscribirErroresLog( MethodBase.GetCurrentMethod()?.Name, ex + " - " + archivo + " - " );
                     error = true;
                 }
 
@@ -131,7 +131,7 @@ namespace CustomFolder3
                     continue;
                 }
 
-                Log.EscribirError( LogCargaEmblema, s );
+                Log.EscribirError( LogCargaEmblema, archivo );
 
                 ++id;
 
@@ -231,9 +231,9 @@ namespace CustomFolder3
             {
                 Archivos.EscribirErroresLog( MethodBase.GetCurrentMethod()?.Name, ex + " - " + _archivo + " - " );
                 // A file that cannot be read is reported, and nothing is added or copied.
-                Mensaje e = new Mensaje( Cadenas.Emblemas_ErrorArchivoEmblema,
+                Mensaje mensaje = new Mensaje( Cadenas.Emblemas_ErrorArchivoEmblema,
                     Config.ColorTitulo, MessageBoxButtons.OK );
-                e.ShowDialog();
+                mensaje.ShowDialog();
                 error = true;
             }
 
@@ -246,9 +246,9 @@ namespace CustomFolder3
             // made.
             if (Archivos.ExisteArchivo( Config.CarpetaAplicacion + "Emblems\\" + emblema.Nombre ))
             {
-                Mensaje e = new Mensaje( Cadenas.Emblemas_EmblemaExistente, Config.ColorTitulo,
+                Mensaje mensaje = new Mensaje( Cadenas.Emblemas_EmblemaExistente, Config.ColorTitulo,
                     MessageBoxButtons.OK );
-                e.ShowDialog();
+                mensaje.ShowDialog();
                 emblema.Dispose();
                 return;
             }

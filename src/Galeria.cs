@@ -57,36 +57,36 @@ namespace CustomFolder3
             // from an earlier call stay in the static list.
             if (Archivos.ExisteCarpeta( carpetaAplicacion + Art ))
             {
-                string[] art = Directory.GetFiles( carpetaAplicacion + Art, "*.ico" );
+                string[] archivosArt = Directory.GetFiles( carpetaAplicacion + Art, "*.ico" );
                 ListaCreaciones.Clear();
 
-                foreach (string art1 in art)
+                foreach (string archivo in archivosArt)
                 {
-                    ListaCreaciones.Add( "file:///" + art1.Replace( " ", "%20" ) );
+                    ListaCreaciones.Add( "file:///" + archivo.Replace( " ", "%20" ) );
                 }
             }
 
             //Icons
             if (Archivos.ExisteCarpeta( carpetaAplicacion + Iconos ))
             {
-                string[] icon = Directory.GetFiles( carpetaAplicacion + Iconos, "*.ico" );
+                string[] archivosIconos = Directory.GetFiles( carpetaAplicacion + Iconos, "*.ico" );
                 ListaIconos.Clear();
 
-                foreach (string icon1 in icon)
+                foreach (string archivo in archivosIconos)
                 {
-                    ListaIconos.Add( "file:///" + icon1.Replace( " ", "%20" ) );
+                    ListaIconos.Add( "file:///" + archivo.Replace( " ", "%20" ) );
                 }
             }
 
             //Emblems
             if (Archivos.ExisteCarpeta( carpetaAplicacion + Emblemas ))
             {
-                string[] em = Directory.GetFiles( carpetaAplicacion + Emblemas, "*.png" );
+                string[] archivosEmblemas = Directory.GetFiles( carpetaAplicacion + Emblemas, "*.png" );
                 ListaEmblemas.Clear();
 
-                foreach (string em1 in em)
+                foreach (string archivo in archivosEmblemas)
                 {
-                    ListaEmblemas.Add( "file:///" + em1.Replace( " ", "%20" ) );
+                    ListaEmblemas.Add( "file:///" + archivo.Replace( " ", "%20" ) );
                 }
             }
 

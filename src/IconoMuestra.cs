@@ -266,31 +266,31 @@ public static class IconoMuestra
             ControlesBotonera[i] = bt;
         }
 
-        var bt1 = new Button
+        var botonAgregar = new Button
         {
             Text = Cadenas.IconoMuestra_AgregarEmblema,
             Size = new Size(75, 21),
             Location = new Point(15, 92),
             BackColor = Color.WhiteSmoke
         };
-        ControlesBotonera[10] = bt1;
-        var bt2 = new Button
+        ControlesBotonera[10] = botonAgregar;
+        var botonCancelar = new Button
         {
             Text = Cadenas.IconoMuestra_CancelarEmblema,
             Size = new Size(75, 21),
             Location = new Point(15, 113),
             BackColor = Color.WhiteSmoke
         };
-        ControlesBotonera[11] = bt2;
+        ControlesBotonera[11] = botonCancelar;
 
-        bt1.Click += AgregarEmblema;
-        bt2.Click += CancelarEmblema;
-        PanelBotonera.Controls.Add(bt1);
-        PanelBotonera.Controls.Add(bt2);
+        botonAgregar.Click += AgregarEmblema;
+        botonCancelar.Click += CancelarEmblema;
+        PanelBotonera.Controls.Add(botonAgregar);
+        PanelBotonera.Controls.Add(botonCancelar);
         PanelFondo.Controls.Add(PanelBotonera);
 
-        PanelBotonera.Controls.Add(bt1);
-        PanelBotonera.Controls.Add(bt2);
+        PanelBotonera.Controls.Add(botonAgregar);
+        PanelBotonera.Controls.Add(botonCancelar);
         PanelFondo.Controls.Add(PanelBotonera);
     }
 

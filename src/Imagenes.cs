@@ -207,17 +207,17 @@ internal static class Imagenes
         var bmpData = bmp.LockBits(rect, ImageLockMode.WriteOnly, PixelFormat.Format32bppArgb);
         for (var y = 0; y < mezcla.Height; ++y)
         {
-            var row1 = (byte*)mscData.Scan0 + y * mscData.Stride;
-            var row3 = (byte*)mixData.Scan0 + y * mixData.Stride;
-            var row2 = (byte*)bmpData.Scan0 + y * bmpData.Stride;
+            var filaMascara = (byte*)mscData.Scan0 + y * mscData.Stride;
+            var filaMezcla = (byte*)mixData.Scan0 + y * mixData.Stride;
+            var filaBmp = (byte*)bmpData.Scan0 + y * bmpData.Stride;
             for (var x = 0; x < mezcla.Width; ++x)
             {
                 // Format32bppArgb is stored as B, G, R, A in memory. The colour bytes come from
                 // mezcla and the alpha byte from the mask.
-                row2[4 * x] = row3[4 * x];
-                row2[4 * x + 1] = row3[4 * x + 1];
-                row2[4 * x + 2] = row3[4 * x + 2];
-                row2[4 * x + 3] = row1[4 * x + 3];
+                filaBmp[4 * x] = filaMezcla[4 * x];
+                filaBmp[4 * x + 1] = filaMezcla[4 * x + 1];
+                filaBmp[4 * x + 2] = filaMezcla[4 * x + 2];
+                filaBmp[4 * x + 3] = filaMascara[4 * x + 3];
             }
         }
 

@@ -371,7 +371,7 @@ namespace CustomFolder3
 
 		void CambiarPaleta(object sender, EventArgs e)
 		{
-			int nuevoC = Programa.PaletaActual;
+			int nuevaPaleta = Programa.PaletaActual;
 			// Detach from the outgoing palette before hiding it, so only the palette in use raises
 			// selections.
 			_paletaEnUso.OnSeleccionaColor -= SeleccionaColorPaleta;
@@ -382,20 +382,20 @@ namespace CustomFolder3
 			// Palette ids are 1-based and wrap. With 5 palettes, 5 goes to 1 and 3 goes to 4.
 			if (Paletas.IdPaletaActual == Paletas.CantidadPaletas())
 			{
-				nuevoC = 1;
+				nuevaPaleta = 1;
 			}
 			else
 			{
-				nuevoC = nuevoC + 1;
+				nuevaPaleta = nuevaPaleta + 1;
 			}
-			Programa.PaletaActual = nuevoC;
-			_paletaEnUso = Programa.UsarColoresPaleta(this, Paletas.DevolverPaleta(nuevoC));
+			Programa.PaletaActual = nuevaPaleta;
+			_paletaEnUso = Programa.UsarColoresPaleta(this, Paletas.DevolverPaleta(nuevaPaleta));
 			_paletaEnUso.OnSeleccionaColor += SeleccionaColorPaleta;
 			_paletaEnUso.OnSeleccionaColorTab += SeleccionaColorPaletaTab;
 			_paletaEnUso.OnSeleccionaColorFondo += SeleccionaColorFondoColoresPaleta;
 			_paletaEnUso.OnSeleccionaColorMuestraFondo += SeleccionaColorMuestraFondoColoresPaleta;
 
-			Config.IdPaleta = nuevoC;
+			Config.IdPaleta = nuevaPaleta;
 		}
 		void SeleccionaColorMuestraFondoColoresPersonales(object sender, EventArgs e)
 		{

@@ -117,8 +117,8 @@ namespace CustomFolder3
                     // stays within 0 to 255.
                     for (var i = 1; i < paleta.Length; i++)
                     {
-                        int vbIni = (i * 7) + 82;
-                        paleta[i] = Color.FromArgb(vbIni, vbIni, vbIni);
+                        int gris = (i * 7) + 82;
+                        paleta[i] = Color.FromArgb(gris, gris, gris);
                     }
 
                     break;
@@ -202,8 +202,8 @@ namespace CustomFolder3
             }
             else
             {
-                var ma = new Mensaje(Cadenas.Program_ExisteInstancia, Config.ColorTitulo, MessageBoxButtons.OK);
-                ma.ShowDialog();
+                var mensaje = new Mensaje(Cadenas.Program_ExisteInstancia, Config.ColorTitulo, MessageBoxButtons.OK);
+                mensaje.ShowDialog();
             }
         }
 
@@ -211,46 +211,46 @@ namespace CustomFolder3
         {
             // A saved choice takes precedence over the system language. Matching is
             // case-sensitive, so "ES" falls to the default.
-            var vbLang = Registro.Leer(@"SOFTWARE\CustomFolder", "lang") ?? Thread.CurrentThread.CurrentCulture.TwoLetterISOLanguageName;
-            switch (vbLang)
+            var idioma = Registro.Leer(@"SOFTWARE\CustomFolder", "lang") ?? Thread.CurrentThread.CurrentCulture.TwoLetterISOLanguageName;
+            switch (idioma)
             {
                 case "es":
-                    Thread.CurrentThread.CurrentUICulture = System.Globalization.CultureInfo.CreateSpecificCulture(vbLang);
+                    Thread.CurrentThread.CurrentUICulture = System.Globalization.CultureInfo.CreateSpecificCulture(idioma);
                     break;
                 case "fr":
-                    Thread.CurrentThread.CurrentUICulture = System.Globalization.CultureInfo.CreateSpecificCulture(vbLang);
+                    Thread.CurrentThread.CurrentUICulture = System.Globalization.CultureInfo.CreateSpecificCulture(idioma);
                     break;
                 case "de":
-                    Thread.CurrentThread.CurrentUICulture = System.Globalization.CultureInfo.CreateSpecificCulture(vbLang);
+                    Thread.CurrentThread.CurrentUICulture = System.Globalization.CultureInfo.CreateSpecificCulture(idioma);
                     break;
                 case "it":
-                    Thread.CurrentThread.CurrentUICulture = System.Globalization.CultureInfo.CreateSpecificCulture(vbLang);
+                    Thread.CurrentThread.CurrentUICulture = System.Globalization.CultureInfo.CreateSpecificCulture(idioma);
                     break;
                 case "pt":
-                    Thread.CurrentThread.CurrentUICulture = System.Globalization.CultureInfo.CreateSpecificCulture(vbLang);
+                    Thread.CurrentThread.CurrentUICulture = System.Globalization.CultureInfo.CreateSpecificCulture(idioma);
                     break;
                 case "ru":
-                    Thread.CurrentThread.CurrentUICulture = System.Globalization.CultureInfo.CreateSpecificCulture(vbLang);
+                    Thread.CurrentThread.CurrentUICulture = System.Globalization.CultureInfo.CreateSpecificCulture(idioma);
                     break;
                 case "ko":
-                    Thread.CurrentThread.CurrentUICulture = System.Globalization.CultureInfo.CreateSpecificCulture(vbLang);
+                    Thread.CurrentThread.CurrentUICulture = System.Globalization.CultureInfo.CreateSpecificCulture(idioma);
                     break;
                 case "zh":
-                    Thread.CurrentThread.CurrentUICulture = System.Globalization.CultureInfo.CreateSpecificCulture(vbLang);
+                    Thread.CurrentThread.CurrentUICulture = System.Globalization.CultureInfo.CreateSpecificCulture(idioma);
                     break;
                 case "nl":
-                    Thread.CurrentThread.CurrentUICulture = System.Globalization.CultureInfo.CreateSpecificCulture(vbLang);
+                    Thread.CurrentThread.CurrentUICulture = System.Globalization.CultureInfo.CreateSpecificCulture(idioma);
                     break;
                 default:
                     Thread.CurrentThread.CurrentUICulture =
                         System.Globalization.CultureInfo.CreateSpecificCulture(Idiomas.IdiomaPorDefecto.Key);
-                    vbLang = Idiomas.IdiomaPorDefecto.Key;
+                    idioma = Idiomas.IdiomaPorDefecto.Key;
                     break;
             }
             // The resolved code, including the fallback, is written back, so an unsupported value
             // is replaced in the registry for the next launch.
-            Config.IdiomaActual = vbLang;
-            Registro.Escribir(@"SOFTWARE\CustomFolder", "lang", vbLang);
+            Config.IdiomaActual = idioma;
+            Registro.Escribir(@"SOFTWARE\CustomFolder", "lang", idioma);
         }
     }
 }

@@ -686,14 +686,14 @@ namespace CustomFolder3
         public static void PresionaBoton(object sender, EventArgs e)
         {
             const int aumento = 2;
-            var tabPage = (PictureBox)sender;
-            var tamano = tabPage.Size;
-            tabPage.Size = new Size(tamano.Width + aumento, tamano.Height + aumento);
-            tabPage.Refresh();
+            var boton = (PictureBox)sender;
+            var tamano = boton.Size;
+            boton.Size = new Size(tamano.Width + aumento, tamano.Height + aumento);
+            boton.Refresh();
             // Refresh forces the enlarged size to paint before Sleep blocks the UI thread for 200
             // ms. Without it the press would never show.
             Thread.Sleep(200);
-            tabPage.Size = tamano;
+            boton.Size = tamano;
         }
 
         internal static void CambiaEstadoBoton(PictureBox pb)
@@ -820,13 +820,13 @@ namespace CustomFolder3
         {
             // Becomes true when a referenced personal icon or emblem file is missing from the
             // application folder. The method then warns and returns false.
-            var no = false;
+            var falta = false;
             if (Config.NombreIconoPersonal != null)
             {
-                no = !Archivos.ExisteArchivo(Config.CarpetaAplicacion + @"Icons\" + Config.NombreIconoPersonal);
+                falta = !Archivos.ExisteArchivo(Config.CarpetaAplicacion + @"Icons\" + Config.NombreIconoPersonal);
             }
 
-            if (!no)
+            if (!falta)
             {
                 // NombresEmblemas needs at least 10 entries. Null slots are skipped, and the first
                 // missing file stops the scan.
@@ -834,23 +834,23 @@ namespace CustomFolder3
                 {
                     if (Config.NombresEmblemas[i] != null)
                     {
-                        no = !Archivos.ExisteArchivo(Config.CarpetaAplicacion + @"Emblems\" + Config.NombresEmblemas[i]);
+                        falta = !Archivos.ExisteArchivo(Config.CarpetaAplicacion + @"Emblems\" + Config.NombresEmblemas[i]);
                     }
 
-                    if (no)
+                    if (falta)
                     {
                         break;
                     }
                 }
             }
 
-            if (no)
+            if (falta)
             {
                 var mensaje = new Mensaje(Cadenas.Programa_ErrorImagenEliminada, Config.ColorTitulo, MessageBoxButtons.OK);
                 mensaje.ShowDialog();
             }
 
-            return !no;
+            return !falta;
         }
 
         public static void AbrirMultiCarpetaSinc(MultiCarpetaSinc multiCarpetaSinc, Form form)
@@ -867,7 +867,7 @@ namespace CustomFolder3
 
         internal static void ActualizaIconosCarpetasCloud()
         {
-            var carpetasEliminadas = "";
+            var carpetasActualizadas = "";
             var hayIconosActualizados = false;
             try
             {
@@ -894,7 +894,7 @@ namespace CustomFolder3
                                 var posicion = itemCarpetaSinc.Camino.LastIndexOfAny(new[] { '\\', '/' });
 
                                 Config.ActualizaListaCarpetasSinc(itemCarpetaSinc, nombreIcono);
-                                carpetasEliminadas += itemCarpetaSinc.Camino.Substring(posicion + 1, itemCarpetaSinc.Camino.Length - posicion - 1) + Environment.NewLine;
+                                carpetasActualizadas += itemCarpetaSinc.Camino.Substring(posicion + 1, itemCarpetaSinc.Camino.Length - posicion - 1) + Environment.NewLine;
                                 hayIconosActualizados = true;
                             }
                         }
@@ -902,9 +902,9 @@ namespace CustomFolder3
 
                     if (hayIconosActualizados)
                     {
-                        var mensaje = new Mensaje(Cadenas.MultiCarpetaSinc_aviso + Environment.NewLine + Environment.NewLine + carpetasEliminadas, Config.ColorTitulo, MessageBoxButtons.OK);
+                        var mensaje = new Mensaje(Cadenas.MultiCarpetaSinc_aviso + Environment.NewLine + Environment.NewLine + carpetasActualizadas, Config.ColorTitulo, MessageBoxButtons.OK);
                         mensaje.ShowDialog();
-                        Log.EscribirError(LogCargaSinc, Environment.NewLine + carpetasEliminadas);
+                        Log.EscribirError(LogCargaSinc, Environment.NewLine + carpetasActualizadas);
                     }
                 }
             }
