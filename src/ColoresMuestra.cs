@@ -174,14 +174,14 @@ internal static class ColoresMuestra
     /// <param name="e">Parámetros del evento</param>
     private static void IngresarEnteros(object sender, KeyPressEventArgs e)
     {
-        char cambiarPaleta = Convert.ToChar("C");
-        char cambiarRotacion = Convert.ToChar("V");
-        char abrirCarpetasRgb = Convert.ToChar("F");
+        char cambiarPaleta = 'C';
+        char cambiarRotacion = 'V';
+        char abrirCarpetasRgb = 'F';
         short keyNuevaLinea = Convert.ToInt16(Keys.Return);
         char keyTab = Convert.ToChar(Keys.Tab);
-        char KeyTemplateAnterior = Convert.ToChar("Z");
-        char KeyTemplateSiguiente = Convert.ToChar("X");
-        char KeyTemaSiguiente = Convert.ToChar("T");
+        char KeyTemplateAnterior = 'Z';
+        char KeyTemplateSiguiente = 'X';
+        char KeyTemaSiguiente = 'T';
 
         // Keys.Return is 13, the same code as '\r' in KeyChar. Enter therefore moves to the next
         // field as Tab would, and that field's LostFocus applies the value.
@@ -262,27 +262,28 @@ internal static class ColoresMuestra
     [SuppressMessage("ReSharper", "HeapView.BoxingAllocation")]
     private static void CargarColorRgbPanel(object sender, EventArgs e)
     {
+        var campo = (MaskedTextBox)sender;
         // An empty field keeps the focus and is tinted with ColorError instead of being applied.
-        if (string.IsNullOrEmpty(((MaskedTextBox)sender).Text))
+        if (string.IsNullOrEmpty(campo.Text))
         {
-            ((MaskedTextBox)sender).Focus();
-            ((MaskedTextBox)sender).BackColor = ColorError;
+            campo.Focus();
+            campo.BackColor = ColorError;
             return;
         }
         int valor;
 
         try
         {
-            valor = int.Parse(((MaskedTextBox)sender).Text);
+            valor = int.Parse(campo.Text);
         }
         catch (Exception ex)
         {
-            ((MaskedTextBox)sender).Focus();
-            ((MaskedTextBox)sender).BackColor = ColorError;
+            campo.Focus();
+            campo.BackColor = ColorError;
             return;
         }
 
-        ((MaskedTextBox)sender).BackColor = Color.White;
+        campo.BackColor = Color.White;
 
         try
         {
@@ -290,7 +291,7 @@ internal static class ColoresMuestra
             // becomes 255.
             if (valor > 255)
             {
-                ((MaskedTextBox)sender).Text = (255).ToString();
+                campo.Text = "255";
             }
 
             // All three fields are parsed here. If another field is empty or not a number,

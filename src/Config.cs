@@ -59,8 +59,6 @@ namespace CustomFolder3
 
         private const string RegistrarUso = "download.php?ver=";
 
-        public const int Zero = 0;
-
         public const string Url = "https://www.softhouse.example/";
         private const string UrlVersion = "https://www.softhouse.example/cf/update/";
         public const string UrlTutorial = "https://www.softhouse.example/cf/guide";

@@ -36,7 +36,6 @@ namespace CustomFolder3
         private const string Icono                   = "icono";
         private const string LogCargaIcono           = "Cargando icono ";
         private const string LogEliminaIcono         = "Eliminando icono ";
-        private const int Zero                   = 0;
         /// <summary>
         /// Path of the file being dropped. ArrastrarObjeto reassigns it as it resolves a folder's
         /// icon or converts a PNG, so later steps use the latest value.

@@ -19,7 +19,6 @@ namespace CustomFolder3
         private const string Emblema               = "emblema";
         private const string LogCargaEmblema       = "Cargando emblema ";
         private const string LogEliminaEmblema     = "Eliminando emblema ";
-        private const int    Zero                  = 0;
         private static        string _archivo;
         private static readonly Panel             PanelEmblemas            = new Panel();
         private static readonly FlowLayoutPanel   FlowEmblemas             = new FlowLayoutPanel();
@@ -103,7 +102,7 @@ namespace CustomFolder3
                     // Scaled as when it was dropped, since the Emblems folder keeps the original.
                     img = Imagenes.ValidarEmblema( img );
 
-                    emblema.Image = (Bitmap)img;
+                    emblema.Image = img;
                     emblema.BackgroundImageLayout = ImageLayout.Stretch;
 
                     // Source images wider than 85 px get the EmblemaBig background behind the
@@ -209,7 +208,7 @@ namespace CustomFolder3
                 // result replaces img for display.
                 img = Imagenes.ValidarEmblema( img );
 
-                emblema.Image = (Bitmap)img;
+                emblema.Image = img;
                 emblema.BackgroundImageLayout = ImageLayout.Stretch;
 
                 // Measured after any replacement above, so the 85 px rule sees the displayed

@@ -123,7 +123,7 @@ namespace CustomFolder3
                     // second is an overlay with id img_N, which the CSS :target rule shows full
                     // screen.
                     sw.WriteLine( "<a href =\"#img_" + id + "\"><img class=\"icono\" alt=\"CustomFolder\" style=\"width:256px;height:256px;\"  src=\"" +
-                                  creacion.Replace( "#", "%23" ).Replace( Retrobarra, Barra ).Replace( " ", "%20" ).Replace( " ", "%20" ) + "\"/></a>" );
+                                  creacion.Replace( "#", "%23" ).Replace( Retrobarra, Barra ).Replace( " ", "%20" ) + "\"/></a>" );
 
                     // The overlay links to #i_N, which no element has, so clicking it clears the
                     // target and hides the overlay. Art, icon and emblem paths escape # as

@@ -288,10 +288,6 @@ public static class IconoMuestra
         PanelBotonera.Controls.Add(botonAgregar);
         PanelBotonera.Controls.Add(botonCancelar);
         PanelFondo.Controls.Add(PanelBotonera);
-
-        PanelBotonera.Controls.Add(botonAgregar);
-        PanelBotonera.Controls.Add(botonCancelar);
-        PanelFondo.Controls.Add(PanelBotonera);
     }
 
     /// <summary>
@@ -317,7 +313,7 @@ public static class IconoMuestra
 
     private static void SeleccionaPosicionEmblema(object? sender, EventArgs e)
     {
-        _posicionEmblemaActual = int.Parse(((Button)sender!)!.Tag!.ToString()!);
+        _posicionEmblemaActual = (int)((Button)sender!).Tag!;
         ControlesBotonera[10].Enabled = true;
         PresentaEmblema();
     }

@@ -134,19 +134,15 @@ internal static class Imagenes
     /// </summary>
     public static Image? ValidarImagen(Image imagen, int dimensionX = 256, int dimensionY = 256)
     {
-        Bitmap dstImagen;
-
         try
         {
-            dstImagen = Redimensionar(imagen, dimensionX, dimensionY);
+            return Redimensionar(imagen, dimensionX, dimensionY);
         }
         catch (Exception ex)
         {
             EscribirErroresLog(MethodBase.GetCurrentMethod()?.Name, ex.ToString());
             return null;
         }
-
-        return dstImagen;
     }
 
     public static Image? ValidarEmblema(Image imagen)
@@ -154,19 +150,15 @@ internal static class Imagenes
         // Only an image over 160 px on either side is scaled; a smaller one is returned as is.
         if (imagen.Width <= 160 && imagen.Height <= 160) return imagen;
 
-        Bitmap dstImagen;
-
         try
         {
-            dstImagen = Redimensionar(imagen, 160, 160);
+            return Redimensionar(imagen, 160, 160);
         }
         catch (Exception ex)
         {
             EscribirErroresLog(MethodBase.GetCurrentMethod()?.Name, ex.ToString());
             return null;
         }
-
-        return dstImagen;
     }
 
     internal static Image PintarIcono(Color colorCarpeta, Color colorTab, RotateFlipType modo, Bitmap mascara1, Bitmap mascara2,
@@ -174,8 +166,7 @@ internal static class Imagenes
     {
         var carpeta = PintarIcono(mascara1, colorCarpeta);
         var solapa = PintarIcono(mascara2, colorTab);
-        var icono = ArmarCarpeta(solapa, carpeta, modo, fondo1, fondo2, final);
-        return icono;
+        return ArmarCarpeta(solapa, carpeta, modo, fondo1, fondo2, final);
     }
 
     /// <summary>
@@ -190,8 +181,7 @@ internal static class Imagenes
             using (SolidBrush b = new(color)) g.FillRectangle(b, 0, 0, 256, 256);
         }
 
-        var devuelvo = PintarConImagen(mascara, mezcla);
-        return devuelvo;
+        return PintarConImagen(mascara, mezcla);
     }
 
     /// <summary>
@@ -237,17 +227,14 @@ internal static class Imagenes
     {
         var p = new Point(0, 0);
  
-        var c = Combinar(fondo2, solapa, p);
-        var carp = c;
-        c = Combinar(fondo1, carpeta, p);
-        var cuerpo = c;
-        c = Combinar(carp, c, p);
-        var capas = c;
-        c = Combinar(c, final, p);
+        var capaSolapa = Combinar(fondo2, solapa, p);
+        var cuerpo = Combinar(fondo1, carpeta, p);
+        var capas = Combinar(capaSolapa, cuerpo, p);
+        var c = Combinar(capas, final, p);
     
         // The layers and fondo1, fondo2 and final are disposed here and cannot be reused by the
         // caller.
-        carp.Dispose();
+        capaSolapa.Dispose();
         cuerpo.Dispose();
         capas.Dispose();
         solapa.Dispose();

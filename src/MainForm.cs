@@ -308,7 +308,6 @@ namespace CustomFolder3
 			toolTip.SetToolTip(pbIzquierda, Cadenas.ToolTip_IconoAnterior);
 			toolTip.SetToolTip(pbDerecha, Cadenas.ToolTip_IconoSiguiente);
 			toolTip.SetToolTip(pbAyuda, Cadenas.ToolTip_Ayuda);
-			toolTip.SetToolTip(pbAyuda, Cadenas.ToolTip_Ayuda);
 			toolTip.SetToolTip(pbGaleria, Cadenas.ToolTip_Galeria);
 			toolTip.SetToolTip(pbSkin, Cadenas.Tooltip_EsquemaColores);
 		}
@@ -553,7 +552,7 @@ namespace CustomFolder3
 					// Each += adds another subscription, so attach and detach calls on
 					// OnCambiaColorRgb must stay paired. An extra attach would run
 					// SeleccionaColorRgb twice per change.
-					if ((ushort)Config.IconoPersonal == 0)
+					if (Config.IconoPersonal == Config.EnumSiNo.No)
 					{
 						ColoresMuestra.OnCambiaColorRgb += SeleccionaColorRgb;
 					}

@@ -126,8 +126,7 @@ namespace CustomFolder3
                 Location = pos;
                 BackColor = Config.ColorFondo;
                 //Si se ha cambiado el fondo se actualiza para mostrar el nuevo.
-                var imagenFondo = form.BackgroundImage;
-                BackgroundImage = imagenFondo;
+                BackgroundImage = form.BackgroundImage;
                 BackgroundImageLayout = ImageLayout.None;
                 // Flips visibility, so two calls in a row show and then hide the panel.
                 Visible = !Visible;
@@ -163,8 +162,7 @@ namespace CustomFolder3
             BackColor = Config.ColorFondo;
             if (form == null) return;
             //Si se ha cambiado el fondo se actualiza para mostrar el nuevo.
-            var imagenFondo = form.BackgroundImage;
-            BackgroundImage = imagenFondo;
+            BackgroundImage = form.BackgroundImage;
             BackgroundImageLayout = ImageLayout.None;
         }
 
@@ -259,8 +257,7 @@ namespace CustomFolder3
             //Guardamos carpeta destino para que no se pierda
             var carpetaDestinoFijo = Config.CarpetaDestino;
 
-            var existeCarpetaDestino = Programa.VerificaIntegridad();
-            if (!existeCarpetaDestino) return;
+            if (!Programa.VerificaIntegridad()) return;
             Config.AplicarMulti = true;
             foreach (var carpeta in Config.ListaCarpetas)
             {
@@ -311,12 +308,12 @@ namespace CustomFolder3
         public static void AccesosDirectos(object sender, KeyPressEventArgs e)
         {
             // Keys are compared after ToUpper, so lower-case letters work too.
-            var c = Convert.ToChar("C");
-            var v = Convert.ToChar("V");
-            var f = Convert.ToChar("F");
-            var z = Convert.ToChar("Z");
-            var x = Convert.ToChar("X");
-            var t = Convert.ToChar("T");
+            var c = 'C';
+            var v = 'V';
+            var f = 'F';
+            var z = 'Z';
+            var x = 'X';
+            var t = 'T';
 
             if (e.KeyChar == ' ')
             {

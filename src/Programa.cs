@@ -64,9 +64,7 @@ namespace CustomFolder3
 
         public static Multicarpeta UsarMultiCarpeta()
         {
-            var multicarpeta = new Multicarpeta();
-
-            return multicarpeta;
+            return new Multicarpeta();
         }
 
         public static void UsarIconoPredefinido(int estilo)
@@ -260,7 +258,6 @@ namespace CustomFolder3
             }
 
             coloresPersonales.Color = ColoresMuestra.GetColorActual();
-            var color = ColoresMuestra.GetColorActual();
             CambiaColorIcono(ColoresMuestra.PanelColor.BackColor, esColorSolapa ? ColoresMuestra.PanelColorTab.BackColor : ColoresMuestra.PanelColor.BackColor);
             Config.ColorPrincipal = ColoresMuestra.PanelColor.BackColor;
             Config.ColorSecundario = ColoresMuestra.PanelColorTab.BackColor;
@@ -287,7 +284,7 @@ namespace CustomFolder3
             }
             else
             {
-                CambiaImagenIcono((Bitmap)ImagenFondo);
+                CambiaImagenIcono(ImagenFondo);
             }
         }
 
@@ -340,7 +337,7 @@ namespace CustomFolder3
                     // name without its picture.
                     ImagenFondo = imagen;
                     ArchivoImagen = archivo + "\\folder.jpg";
-                    CambiaImagenIcono((Bitmap)ImagenFondo);
+                    CambiaImagenIcono(ImagenFondo);
                     ReproducirSonido();
                 }
                 catch (Exception ex)
@@ -378,7 +375,7 @@ namespace CustomFolder3
                     ArchivoImagen = nombreImagen;
                     Config.ArchivoImagen = true;
                     Config.NombreArchivoImagen = Config.ObtenerMd5(archivo);
-                    CambiaImagenIcono((Bitmap)ImagenFondo);
+                    CambiaImagenIcono(ImagenFondo);
                     ReproducirSonido();
                 }
                 catch (Exception ex)
@@ -716,15 +713,13 @@ namespace CustomFolder3
         {
             // Styles cycle through 1..5, and 1 wraps to 5. Values outside that range are not
             // clamped, so 0 gives -1.
-            actual = actual == 1 ? 5 : actual - 1;
-            return actual;
+            return actual == 1 ? 5 : actual - 1;
         }
 
         public static int EstiloSiguiente(int actual)
         {
             // 5 wraps to 1. Values outside the range are not clamped, so 7 gives 8.
-            actual = actual == 5 ? 1 : actual + 1;
-            return actual;
+            return actual == 5 ? 1 : actual + 1;
         }
 
         private static void ProcesarNotificaciones(IEnumerable<Notificacion> lista)
@@ -751,7 +746,7 @@ namespace CustomFolder3
                             return;
                         }
 
-                        var m = new Mensaje(ObtenerMensajeIdioma(n), Config.ColorTitulo, MessageBoxButtons.OK);
+                        var m = new Mensaje(mensaje, Config.ColorTitulo, MessageBoxButtons.OK);
                         m.ShowDialog();
                     }
                 }
@@ -860,9 +855,7 @@ namespace CustomFolder3
 
         public static MultiCarpetaSinc UsarMultiCarpetaSinc()
         {
-            var multiCarpetaSinc = new MultiCarpetaSinc();
-
-            return multiCarpetaSinc;
+            return new MultiCarpetaSinc();
         }
 
         internal static void ActualizaIconosCarpetasCloud()

@@ -29,10 +29,10 @@ namespace CustomFolder3 {
                 RegistryKey Registro = Registry.CurrentUser.OpenSubKey(rama);
 
                 if (Registro != null) {
-                    if (Registro?.GetValue(clave) != null)
+                    if (Registro.GetValue(clave) != null)
                         Valor = Registro.GetValue(clave).ToString();
 
-                    Registro?.Close();
+                    Registro.Close();
                 }
             } catch (Exception Ex) {
                 Archivos.EscribirErroresLog(MethodBase.GetCurrentMethod()?.Name, Ex.ToString());
