@@ -383,7 +383,7 @@ namespace CustomFolder3
 
                 // This requires ColoresFavoritos with at least 31 entries, which
                 // CargarConfiguracion creates. Any error in the loop skips the success log below.
-                for (var i = 1; i <= 30; i++) //índice 0 no se usa
+                for (var i = 1; i <= CantidadColoresFavoritos; i++) //índice 0 no se usa
                     Registro.Escribir(Rama, Slot + i,
                         ColoresFavoritos[i].R + " " + ColoresFavoritos[i].G + " " + ColoresFavoritos[i].B);
 
@@ -453,9 +453,9 @@ namespace CustomFolder3
 
                 // The array has 31 entries. Index 0 is unused and slots 1 to 30 map to registry
                 // values "Slot1" to "Slot30".
-                ColoresFavoritos = new Color[31]; //empieza en índice 1
+                ColoresFavoritos = new Color[CantidadColoresFavoritos + 1]; //empieza en índice 1
 
-                for (var i = 1; i <= 30; i++)
+                for (var i = 1; i <= CantidadColoresFavoritos; i++)
                 {
                     valor = Registro.Leer(Rama, Slot + i);
                     if (!(valor is null))

@@ -148,11 +148,11 @@ internal static class Imagenes
     public static Image? ValidarEmblema(Image imagen)
     {
         // Only an image over 160 px on either side is scaled; a smaller one is returned as is.
-        if (imagen.Width <= 160 && imagen.Height <= 160) return imagen;
+        if (imagen.Width <= Config.MaxResolucionEmblema && imagen.Height <= Config.MaxResolucionEmblema) return imagen;
 
         try
         {
-            return Redimensionar(imagen, 160, 160);
+            return Redimensionar(imagen, Config.MaxResolucionEmblema, Config.MaxResolucionEmblema);
         }
         catch (Exception ex)
         {

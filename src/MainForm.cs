@@ -137,7 +137,7 @@ namespace CustomFolder3
 			Programa.CambiaEstadoBoton(pbReset);
 
 			etiquetaVersion.ForeColor = Config.ColorTitulo;
-			etiquetaVersion.Text = "3.4.1";
+			etiquetaVersion.Text = Config.VersionComercial;
 			ColoresMuestra.CargarColorRgbValor();
 			pbRotar.Enabled = IconoPredefinido.RotarEnabled;
 			pictureBoxBanner.MouseDown += ArrastrarVentana;

@@ -713,13 +713,13 @@ namespace CustomFolder3
         {
             // Styles cycle through 1..5, and 1 wraps to 5. Values outside that range are not
             // clamped, so 0 gives -1.
-            return actual == 1 ? 5 : actual - 1;
+            return actual == 1 ? Config.Templates : actual - 1;
         }
 
         public static int EstiloSiguiente(int actual)
         {
             // 5 wraps to 1. Values outside the range are not clamped, so 7 gives 8.
-            return actual == 5 ? 1 : actual + 1;
+            return actual == Config.Templates ? 1 : actual + 1;
         }
 
         private static void ProcesarNotificaciones(IEnumerable<Notificacion> lista)
