@@ -119,9 +119,9 @@ namespace CustomFolder3
             // Where is lazy. The loop below runs it before Remove, so the list is not changed
             // while it is being enumerated. When several entries share the path, only the last one
             // is removed; when none does, null is passed to Remove.
-            var l = Config.ListaCarpetasSinc.Where(elementoEliminar => elementoEliminar.Camino.Equals(_destino));
+            var coincidencias = Config.ListaCarpetasSinc.Where(elementoEliminar => elementoEliminar.Camino.Equals(_destino));
 
-            foreach (var item in l) carpeta = item;
+            foreach (var item in coincidencias) carpeta = item;
 
             Config.ListaCarpetasSinc.Remove(carpeta);
 

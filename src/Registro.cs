@@ -8,12 +8,12 @@ namespace CustomFolder3 {
 
         public static void Escribir(string rama, string clave, string valor) {
             try {
-                RegistryKey Registro = Registry.CurrentUser.CreateSubKey(rama);
-                if (Registro == null)
+                RegistryKey subclave = Registry.CurrentUser.CreateSubKey(rama);
+                if (subclave == null)
                     return;
 
-                Registro.SetValue(clave, valor);
-                Registro.Close();
+                subclave.SetValue(clave, valor);
+                subclave.Close();
             } catch (Exception Ex) {
                 Archivos.EscribirErroresLog(MethodBase.GetCurrentMethod()?.Name, Ex.ToString());
             }
@@ -26,13 +26,13 @@ namespace CustomFolder3 {
             string Valor = null;
 
             try {
-                RegistryKey Registro = Registry.CurrentUser.OpenSubKey(rama);
+                RegistryKey subclave = Registry.CurrentUser.OpenSubKey(rama);
 
-                if (Registro != null) {
-                    if (Registro.GetValue(clave) != null)
-                        Valor = Registro.GetValue(clave).ToString();
+                if (subclave != null) {
+                    if (subclave.GetValue(clave) != null)
+                        Valor = subclave.GetValue(clave).ToString();
 
-                    Registro.Close();
+                    subclave.Close();
                 }
             } catch (Exception Ex) {
                 Archivos.EscribirErroresLog(MethodBase.GetCurrentMethod()?.Name, Ex.ToString());
